@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+public class StabilizerStrict : MonoBehaviour
+{
+    public float force = 1;
+
+    public Vector3PID controller = new Vector3PID(5, 2, .2f);
+
+    void FixedUpdate()
+    {
+        Vector3 targetVector = Vector3.Cross(transform.up, Vector3.up);
+        rigidbody.AddRelativeTorque(targetVector, ForceMode.VelocityChange);
+    }
+}
