@@ -36,7 +36,7 @@ public class ChainSequence : HelloSequence
 				break;
 			}
 
-			yield return sequence;
+			yield return sequence.Play();
 		}
 	}
 

@@ -1,4 +1,4 @@
-using Dialogue;
+using DialogueNode = Dialogue.DialogueNode;
 
 public class DialogueActor : ShowHidePanel {
   private string character;

@@ -13,7 +13,7 @@ public abstract class GameAttribute : ValidatableScriptableObject
 
     public override void OnValidateObject(ValidationResultHandler pResultHandler)
     {
-     
+        OnValidateAttribute(pResultHandler);
     }
 
     protected bool CompileJSON(string pAssetName, out JSONNode pResult)

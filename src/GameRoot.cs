@@ -287,7 +287,7 @@ public class GameRoot : ValidatableMonoBehaviour {
     /// </summary>
     /// <param name="value">Value.</param>
     public void ChangeStamina(float value) {        
-        if (gameSession.result != GameSession.GameResult.NONE) {
+        if (gameSession.result != GameSession.GameResult.IN_PROGRESS) {
             return;
         }
 
@@ -339,7 +339,7 @@ public class GameRoot : ValidatableMonoBehaviour {
     protected void TruckCollisionHandler(PlayerCollisionHandler arg1, NPCCollisionHandler arg2, Collision pCol) {
         Debug.Log("TruckCollisionHandler!");
 
-        if (arg2.damagedPlayer || gameSession.result != GameSession.GameResult.NONE)
+        if (arg2.damagedPlayer || gameSession.result != GameSession.GameResult.IN_PROGRESS)
             return;
 
         arg2.damagedPlayer = true;
@@ -392,7 +392,7 @@ public class GameRoot : ValidatableMonoBehaviour {
     protected void RoadEntityCollisionHandler(PlayerCollisionHandler pPlayerTruck, RoadEntity pEntity) {
         Debug.Log("RoadEntityCollisionHandler! " + pEntity.name);
 
-        if (gameSession.result != GameSession.GameResult.NONE)
+        if (gameSession.result != GameSession.GameResult.IN_PROGRESS)
             return;
 
         RockEntity rock = pEntity as RockEntity;

@@ -82,7 +82,7 @@ public class PlayerAnimal : PlayerBehaviour {
 
 #region PlayerBehaviour
 	public override void TurnLeft() {
-		if(gameSession != null && gameSession.result != GameSession.SessionCompleteStates.NoResult) {
+		if(gameSession != null && gameSession.result != GameSession.GameResult.IN_PROGRESS) {
 			return;
 		}
 		if(ctrl != null) {
@@ -91,7 +91,7 @@ public class PlayerAnimal : PlayerBehaviour {
 	}
 
 	public override void TurnRight() {
-		if(gameSession != null && gameSession.result != GameSession.SessionCompleteStates.NoResult) {
+		if(gameSession != null && gameSession.result != GameSession.GameResult.IN_PROGRESS) {
 			return;
 		}
 		if(ctrl != null) {
@@ -100,7 +100,7 @@ public class PlayerAnimal : PlayerBehaviour {
 	}
 
 	public override void Drive() {
-		if(gameSession != null && gameSession.result != GameSession.SessionCompleteStates.NoResult) {
+		if(gameSession != null && gameSession.result != GameSession.GameResult.IN_PROGRESS) {
 			return;
 		}
 		if(pidSteering != null) {

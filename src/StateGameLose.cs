@@ -18,8 +18,8 @@ public class StateGameLose : UDBaseState
         loseView = session.viewManager.GetView<ViewResultLose>();
 
 
-		string animalTextKey = session.gameSession.mission.gameAnimal == GameSettings.Animal.RHINO ? RHINO_JSON_KEY : ELEPHANT_JSON_KEY;
-		int index = UnityEngine.Random.Range(1, (session.gameSession.mission.gameAnimal == GameSettings.Animal.RHINO ? RANDOM_RHINO_STRINGS : RANDOM_ELEPHANT_STRINGS) + 1);
+		string animalTextKey = session.gameSession.mission.gameAnimal == Mission.GameAnimal.RHINO ? RHINO_JSON_KEY : ELEPHANT_JSON_KEY;
+		int index = UnityEngine.Random.Range(1, (session.gameSession.mission.gameAnimal == Mission.GameAnimal.RHINO ? RANDOM_RHINO_STRINGS : RANDOM_ELEPHANT_STRINGS) + 1);
 
         loseView.globalizedGameOverText.key = string.Format("text.{0}.level_failed_{1}", animalTextKey, index);
         loseView.globalizedGameOverText.Validate();

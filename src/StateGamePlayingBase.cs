@@ -94,7 +94,7 @@ public abstract class StateGamePlayingBase : UDBaseState
 
 	public void Boost ()
 	{
-		if (session.gameSession.result != GameSession.GameResult.NONE
+		if (session.gameSession.result != GameSession.GameResult.IN_PROGRESS
 			|| session.gameRoot.currentPlayer.isBoosting) {
 			return;
 		}

@@ -69,7 +69,7 @@ public class StateSanctuary : UDBaseState
 
     private void ToggleMusicButton()
     {
-        MusicHandler.instance.aviciiMusicEnabled = !MusicHandler.instance.aviciiMusicEnabled;
+        MusicHandler.instance.jalvoriaMusicEnabled = !MusicHandler.instance.jalvoriaMusicEnabled;
         MusicHandler.instance.PlayMenuMusic();
 
 		ToggleAnimalDance();
@@ -79,7 +79,7 @@ public class StateSanctuary : UDBaseState
 
     private void ToggleAnimalDance()
     {
-		if(MusicHandler.instance.aviciiMusicEnabled)
+		if(MusicHandler.instance.jalvoriaMusicEnabled)
 		{
 			foreach (var controller in GameObject.FindObjectsOfType<CreatureAnimatorController>())
 			{
@@ -97,13 +97,13 @@ public class StateSanctuary : UDBaseState
 
     private void UpdateTexts()
     {
-        if (MusicHandler.instance.aviciiMusicEnabled)
+        if (MusicHandler.instance.jalvoriaMusicEnabled)
         {
             sanctuaryView.musicText.key = originalMusicKey;
 
             switch (session.sanctuaryAnimal)
             {
-                case SanctuaryAnimals.Rhino:
+                case Mission.GameAnimal.RHINO:
                     {
                         sanctuaryView.infoText.key = originalRhinoText;
                         break;
@@ -122,7 +122,7 @@ public class StateSanctuary : UDBaseState
 
             switch (session.sanctuaryAnimal)
             {
-                case SanctuaryAnimals.Rhino:
+                case Mission.GameAnimal.RHINO:
                     {
                         sanctuaryView.infoText.key = aviciiRhinoText;
                         break;
@@ -147,7 +147,7 @@ public class StateSanctuary : UDBaseState
 
 	private void RestartGame()
 	{
-		MusicHandler.instance.aviciiMusicEnabled = false;
+		MusicHandler.instance.jalvoriaMusicEnabled = false;
 		MusicHandler.instance.PlayNatureMusic();
 
 		SetupGameSession();
@@ -157,7 +157,7 @@ public class StateSanctuary : UDBaseState
 
 	private void GotoMenu()
 	{
-		MusicHandler.instance.aviciiMusicEnabled = false;
+		MusicHandler.instance.jalvoriaMusicEnabled = false;
 		MusicHandler.instance.PlayMenuMusic();
 
 		session.TransitionToState(new StateGameTeardown(()=>session.GotoState(new StateMenuSetup())));
@@ -165,7 +165,7 @@ public class StateSanctuary : UDBaseState
 
 	private void GotoMap()
 	{
-		MusicHandler.instance.aviciiMusicEnabled = false;
+		MusicHandler.instance.jalvoriaMusicEnabled = false;
 		MusicHandler.instance.PlayMenuMusic();
 
 		session.TransitionToState(new StateGameTeardown(()=>session.GotoState(new StateMapSync())));

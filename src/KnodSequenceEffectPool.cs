@@ -1,0 +1,8 @@
+using KnodSequences;
+
+/// <summary>
+/// Named pool of Knod sequence effects (UI sounds).
+/// </summary>
+public class KnodSequenceEffectPool : HelloSequenceEffectPool<KnodSequencePlayer>
+{
+}

@@ -1,0 +1,9 @@
+namespace KnodSequences
+{
+	/// <summary>
+	/// Plays a UI or character sequence (the HelloSequence children under it).
+	/// </summary>
+	public class KnodSequencePlayer : HelloSequencePlayer
+	{
+	}
+}

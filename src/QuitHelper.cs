@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class QuitHelper
+{
+	public static void Quit()
+	{
+		Application.Quit();
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine (UnityEngine): a text file loaded from Resources.
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; }
+	}
+}
