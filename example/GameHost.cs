@@ -1,0 +1,237 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Unity's part of the game: builds the root objects of each scene, registers the placeholders the
+/// inspector would reference, runs frames and carries out the start's input commands.
+/// </summary>
+public class GameHost
+{
+	public const float FRAME_TIME = 0.02f;
+
+	public GameHost(string pFirstScene = "SceneBoot")
+	{
+		Host.Reset();
+		RegisterScenes();
+		RegisterPrefabs();
+		Application.LoadLevel(pFirstScene);
+		Frame();
+	}
+
+	#region Scenes
+
+	private static void RegisterScenes()
+	{
+		Host.RegisterScene("SceneBoot", () => {
+			GameObject runner = Inactive("Boot");
+			runner.AddComponent<UDRunner>();
+			runner.AddComponent<Store>();
+			runner.SetActive(true);
+			new GameObject("MusicHandler").AddComponent<MusicHandler>();
+			new GameObject("BootViewManager").AddComponent<ViewManager>();
+		});
+
+		Host.RegisterScene(GUIDependency.SCENE_NAME, () => {
+			GameObject manager = Inactive("ViewManager");
+			manager.AddComponent<ViewManager>();
+			GameObject map = Inactive("ViewMap");
+			map.transform.parent = manager.transform;
+			map.AddComponent<Camera>();
+			ViewMap viewMap = map.AddComponent<ViewMap>();
+			viewMap.rhinoCharacter = Prefab("Characters/Rhino");
+			viewMap.elephantCharacter = Prefab("Characters/Elephant");
+			viewMap.rhinoClip = new AudioClip();
+			viewMap.elephantClip = new AudioClip();
+			manager.SetActive(true);
+		});
+
+		Host.RegisterScene(GameRoot.SCENE_NAME, () => {
+			GameObject root = Inactive("GameRoot");
+			GameRoot gameRoot = root.AddComponent<GameRoot>();
+			gameRoot.rhinoSound = new AudioClip();
+			gameRoot.elephantSound = new AudioClip();
+			Runner().transform.parent = root.transform;
+			root.SetActive(true);
+		});
+
+		Host.RegisterScene("SceneThemeSavanna", () => {
+			GameObject camera = new GameObject("StartSceneCamera");
+			camera.tag = "StartSceneCamera";
+			camera.AddComponent<Camera>();
+			camera.AddComponent<Animator>();
+			GameObject spawner = Inactive("ChunkSpawnerGraphic");
+			spawner.AddComponent<ChunkSpawnerGraphic>().followCam = new GameObject("FollowCam").AddComponent<Observer>();
+			spawner.SetActive(true);
+		});
+
+		for (int i = 0; i < 5; i++)
+		{
+			Host.RegisterScene(string.Format("SceneLevel_{0:d2}", i), () => new GameObject("ChunkSpawnerDifficulty").AddComponent<ChunkSpawnerDifficulty>());
+		}
+
+		Host.RegisterScene("SceneGameOver", () => new GameObject("GameOverRoot").AddComponent<GameOverRoot>());
+
+		Host.RegisterScene("SceneSanctuary", () => {
+			GameObject root = new GameObject("SanctuaryRoot");
+			new GameObject("Fog").AddComponent<FogSettings>().transform.parent = root.transform;
+			root.AddComponent<SanctuaryRoot>();
+		});
+	}
+
+	/// <summary>
+	/// The player's runner as the game scene holds it: inactive until GameRoot sets it up.
+	/// </summary>
+	private static GameObject Runner()
+	{
+		GameObject runner = Inactive("Runner");
+		runner.AddComponent<Rigidbody>();
+		GameObject wheels = new GameObject("Wheels");
+		wheels.transform.parent = runner.transform;
+		Serialize(runner.AddComponent<BoxCar>(), "wheels", new[] { "FL", "FR", "BL", "BR" }.Select(p => {
+			GameObject wheel = new GameObject(p);
+			wheel.transform.parent = wheels.transform;
+			return wheel.AddComponent<SuspensionSpring>();
+		}).ToArray());
+		runner.AddComponent<CarPIDSteering>();
+		runner.AddComponent<BoxCollider>();
+		runner.AddComponent<PlayerCollisionHandler>();
+		runner.AddComponent<PlayerAnimal>();
+		return runner;
+	}
+
+	/// <summary>
+	/// Sets a serialized field as Unity's scene loading does.
+	/// </summary>
+	public static void Serialize(object pTarget, string pField, object pValue)
+	{
+		pTarget.GetType().GetField(pField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(pTarget, pValue);
+	}
+
+	private static void RegisterPrefabs()
+	{
+		Prefab("Prefabs/Goal").AddComponent<GoalEntity>();
+	}
+
+	private static GameObject Inactive(string pName)
+	{
+		GameObject gameObject = new GameObject(pName);
+		gameObject.SetActive(false);
+		return gameObject;
+	}
+
+	private static GameObject Prefab(string pPath)
+	{
+		GameObject prefab = Inactive(pPath.Substring(pPath.LastIndexOf('/') + 1));
+		Host.RegisterResource(pPath, prefab);
+		prefab.SetActive(true);
+		return prefab;
+	}
+
+	#endregion
+
+	#region Frames and commands
+
+	public void Frame()
+	{
+		Host.Frame(FRAME_TIME);
+	}
+
+	public void Wait(float pSeconds)
+	{
+		for (float time = 0f; time < pSeconds - 1e-4f && !Host.quitRequested; time += FRAME_TIME)
+		{
+			Frame();
+		}
+	}
+
+	/// <summary>
+	/// Carries out one input command; returns false once the game has quit.
+	/// </summary>
+	public bool Run(string pLine)
+	{
+		string[] words = pLine.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return !Host.quitRequested;
+		}
+		switch (words[0])
+		{
+			case "tap":
+				Button(words[1]).SimulateClick();
+				Frame();
+				break;
+			case "hold":
+				tk2dUIItem item = Button(words[1]);
+				item.SimulatePress(item.Touch.position);
+				Wait(Seconds(words[2]));
+				item.SimulateRelease();
+				Frame();
+				break;
+			case "key":
+				KeyCode key = (KeyCode) Enum.Parse(typeof(KeyCode), words[1]);
+				Input.SetKey(key, true);
+				Frame();
+				Input.SetKey(key, false);
+				Frame();
+				break;
+			case "wait":
+				Wait(Seconds(words[1]));
+				break;
+			case "hit":
+				Hit(words[1]);
+				Frame();
+				break;
+			case "quit":
+				Application.Quit();
+				break;
+			default:
+				Debug.LogWarning("Unknown command: " + pLine);
+				break;
+		}
+		return !Host.quitRequested;
+	}
+
+	private static float Seconds(string pText)
+	{
+		return float.Parse(pText, CultureInfo.InvariantCulture);
+	}
+
+	private static GameObject Active(string pName)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(p => p.gameObject).FirstOrDefault(p => p.name == pName);
+	}
+
+	private static tk2dUIItem Button(string pName)
+	{
+		GameObject button = Active(pName);
+		if (button == null || button.GetComponent<tk2dUIItem>() == null)
+		{
+			throw new ArgumentException("No active button " + pName);
+		}
+		return button.GetComponent<tk2dUIItem>();
+	}
+
+	private static void Hit(string pName)
+	{
+		GameObject target = Active(pName);
+		PlayerCollisionHandler runner = UnityEngine.Object.FindObjectOfType<PlayerCollisionHandler>();
+		if (target == null || runner == null)
+		{
+			throw new ArgumentException("Nothing to hit: " + pName);
+		}
+		if (target.GetComponent<NPCCollisionHandler>() != null)
+		{
+			runner.gameObject.SendMessage("OnCollisionEnter", new Collision(target, Vector3.forward * 10f, new ContactPoint(target.transform.position)));
+		}
+		else
+		{
+			RoadEntity entity = target.GetComponentInChildren<RoadEntity>();
+			runner.gameObject.SendMessage("OnTriggerEnter", entity.GetComponent<Collider>());
+		}
+	}
+
+	#endregion
+}
