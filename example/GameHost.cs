@@ -30,8 +30,23 @@ public class GameHost
 			runner.AddComponent<UDRunner>();
 			runner.AddComponent<Store>();
 			runner.SetActive(true);
-			new GameObject("MusicHandler").AddComponent<MusicHandler>();
+			GameObject music = Inactive("MusicHandler");
+			foreach (string source in new[] { "MenuMusic", "JalvoriaMusic", "NatureMusic" })
+			{
+				AudioSource audio = new GameObject(source).AddComponent<AudioSource>();
+				audio.transform.parent = music.transform;
+				audio.clip = new AudioClip();
+				audio.loop = true;
+			}
+			music.AddComponent<MusicHandler>();
+			music.SetActive(true);
 			new GameObject("BootViewManager").AddComponent<ViewManager>();
+		});
+
+		Host.RegisterScene("SceneAutoload", () => {
+			GameObject autoloader = Inactive("StateAutoloader");
+			autoloader.AddComponent<StateAutoloader>().autoState = StateAutoloader.ApplicationStateEnum.INTRO_STATE;
+			autoloader.SetActive(true);
 		});
 
 		Host.RegisterScene(GUIDependency.SCENE_NAME, () => {
