@@ -45,6 +45,7 @@ public class GameHost
 			viewMap.elephantCharacter = Prefab("Characters/Elephant");
 			viewMap.rhinoClip = new AudioClip();
 			viewMap.elephantClip = new AudioClip();
+			DonateView(manager.transform, GUICamera());
 			manager.SetActive(true);
 		});
 
@@ -79,6 +80,40 @@ public class GameHost
 			new GameObject("Fog").AddComponent<FogSettings>().transform.parent = root.transform;
 			root.AddComponent<SanctuaryRoot>();
 		});
+	}
+
+	/// <summary>
+	/// The GUI scene's 2D camera: one world unit a screen pixel, origin at the bottom left.
+	/// </summary>
+	private static Camera GUICamera()
+	{
+		GameObject camera = new GameObject("GUICamera");
+		camera.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -10f);
+		camera.AddComponent<tk2dCamera>();
+		Camera guiCamera = camera.AddComponent<Camera>();
+		guiCamera.orthographicSize = Screen.height / 2f;
+		return guiCamera;
+	}
+
+	/// <summary>
+	/// The donation view's slider (screen x 312 to 712 at y 300, five steps) and its donate button's sprite.
+	/// </summary>
+	private static void DonateView(Transform pManager, Camera pCamera)
+	{
+		GameObject view = new GameObject("ViewDonate");
+		view.transform.parent = pManager;
+		GameObject slider = new GameObject("DonationSlider");
+		slider.transform.parent = view.transform;
+		slider.transform.position = new Vector3(312f, 300f, 0f);
+		GameObject end = new GameObject("End");
+		end.transform.parent = slider.transform;
+		end.transform.localPosition = new Vector3(400f, 0f, 0f);
+		end.AddComponent<tk2dSprite>();
+		slider.AddComponent<StepColoredSlider>().camera = pCamera;
+		GameObject donate = new GameObject("DonateButton");
+		donate.transform.parent = view.transform;
+		donate.AddComponent<tk2dSprite>();
+		view.AddComponent<ViewDonate>();
 	}
 
 	/// <summary>
@@ -170,6 +205,9 @@ public class GameHost
 				item.SimulateRelease();
 				Frame();
 				break;
+			case "drag":
+				Drag(Button(words[1]), new Vector2(Seconds(words[2]), Seconds(words[3])));
+				break;
 			case "key":
 				KeyCode key = (KeyCode) Enum.Parse(typeof(KeyCode), words[1]);
 				Input.SetKey(key, true);
@@ -212,6 +250,23 @@ public class GameHost
 			throw new ArgumentException("No active button " + pName);
 		}
 		return button.GetComponent<tk2dUIItem>();
+	}
+
+	/// <summary>
+	/// Presses the item where it was last touched, drags it to the screen point over a few frames and releases it.
+	/// </summary>
+	private void Drag(tk2dUIItem pItem, Vector2 pTo)
+	{
+		Vector2 from = pItem.Touch.position;
+		pItem.SimulatePress(from);
+		Frame();
+		for (int i = 1; i <= 5; i++)
+		{
+			pItem.SimulateDrag(Vector2.Lerp(from, pTo, i / 5f));
+			Frame();
+		}
+		pItem.SimulateRelease();
+		Frame();
 	}
 
 	private static void Hit(string pName)

@@ -25,10 +25,7 @@ public class UDAppSession
 	public UDAppSession()
 	{
 		playerInfo = new PlayerInfo();
-		if (PlayerPrefs.HasKey(PLAYER_INFO_KEY))
-		{
-			playerInfo.Load(JSONNode.CreateFromString(PlayerPrefs.GetString(PLAYER_INFO_KEY)));
-		}
+		playerInfo.Load(JSONNode.CreateFromString(PlayerPrefs.GetString(PLAYER_INFO_KEY, "{}")));
 		donationHandler = new DonationHandler();
 	}
 
