@@ -29,8 +29,8 @@ public class UDRunner : MonoBehaviour
 			applicationSession.currentState.Update();
 		}
 
-		PixelPerfectManager.LateUpdate();
 		ScreenResizeListener.CheckScreenSize();
+		PixelPerfectManager.LateUpdate();
 	}
 
 	void OnApplicationPause(bool pPaused)

@@ -1,6 +1,7 @@
 // Stand-in for 2D Toolkit (tk2d): the sprite base class; colour, scale and the sprite shown are kept, nothing is drawn.
 using UnityEngine;
 
+[RequireComponent(typeof(MeshRenderer))]
 public class tk2dBaseSprite : MonoBehaviour
 {
 	[SerializeField] private Color _color = Color.white;
