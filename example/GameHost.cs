@@ -61,6 +61,7 @@ public class GameHost
 			viewMap.rhinoClip = new AudioClip();
 			viewMap.elephantClip = new AudioClip();
 			DonateView(manager.transform, GUICamera());
+			MapViews(manager.transform, map);
 			manager.SetActive(true);
 		});
 
@@ -129,6 +130,34 @@ public class GameHost
 		donate.transform.parent = view.transform;
 		donate.AddComponent<tk2dSprite>();
 		view.AddComponent<ViewDonate>();
+	}
+
+	/// <summary>
+	/// The map view's animal switch (with its voice), the draggable map (40 units wide) with the five level
+	/// circles 8 units apart, and the level preview's globalized title.
+	/// </summary>
+	private static void MapViews(Transform pManager, GameObject pView)
+	{
+		GameObject switchAnimal = new GameObject("ButtonSwitchAnimal");
+		switchAnimal.transform.parent = pView.transform;
+		switchAnimal.AddComponent<UDButton>().overrideClickSound = switchAnimal.AddComponent<AudioSource>();
+		GameObject map = new GameObject("Map");
+		map.transform.parent = pView.transform;
+		Serialize(map.AddComponent<UDDragItem>(), "view", pView.GetComponent<Camera>());
+		map.GetComponent<BoxCollider>().size = new Vector3(40f, 10f, 1f);
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject level = new GameObject(string.Format("Level_{0:d2}", i));
+			level.transform.parent = map.transform;
+			level.transform.localPosition = new Vector3(8f * i - 16f, 0f, 0f);
+			level.AddComponent<tk2dSprite>();
+		}
+		GameObject preview = new GameObject("ViewPreviewLevel");
+		preview.transform.parent = pManager;
+		GameObject title = new GameObject("TextMeshLevelEn");
+		title.transform.parent = preview.transform;
+		title.AddComponent<Globalizedtk2dTextMesh>();
+		preview.AddComponent<ViewPreviewLevel>();
 	}
 
 	/// <summary>
