@@ -56,12 +56,15 @@ public class GameHost
 			map.transform.parent = manager.transform;
 			map.AddComponent<Camera>();
 			ViewMap viewMap = map.AddComponent<ViewMap>();
-			viewMap.rhinoCharacter = Prefab("Characters/Rhino");
-			viewMap.elephantCharacter = Prefab("Characters/Elephant");
+			viewMap.rhinoCharacter = Prefab("Characters/Rhino", Character);
+			viewMap.elephantCharacter = Prefab("Characters/Elephant", Character);
 			viewMap.rhinoClip = new AudioClip();
 			viewMap.elephantClip = new AudioClip();
 			DonateView(manager.transform, GUICamera());
 			MapViews(manager.transform, map);
+			GameObject hud = Child(manager.transform, "ViewHUD");
+			Child(hud.transform, "ButtonBoost").AddComponent<Animator>();
+			hud.AddComponent<ViewHUD>();
 			manager.SetActive(true);
 		});
 
@@ -70,7 +73,7 @@ public class GameHost
 			GameRoot gameRoot = root.AddComponent<GameRoot>();
 			gameRoot.rhinoSound = new AudioClip();
 			gameRoot.elephantSound = new AudioClip();
-			Runner().transform.parent = root.transform;
+			Runner(root.transform);
 			root.SetActive(true);
 		});
 
@@ -80,13 +83,15 @@ public class GameHost
 			camera.AddComponent<Camera>();
 			camera.AddComponent<Animator>();
 			GameObject spawner = Inactive("ChunkSpawnerGraphic");
-			spawner.AddComponent<ChunkSpawnerGraphic>().followCam = new GameObject("FollowCam").AddComponent<Observer>();
+			spawner.AddComponent<ChunkSpawnerGraphic>().followCam = Child(spawner.transform, "FollowCam").AddComponent<Observer>();
+			camera.transform.parent = spawner.transform;
 			spawner.SetActive(true);
 		});
 
 		for (int i = 0; i < 5; i++)
 		{
-			Host.RegisterScene(string.Format("SceneLevel_{0:d2}", i), () => new GameObject("ChunkSpawnerDifficulty").AddComponent<ChunkSpawnerDifficulty>());
+			int level = i;
+			Host.RegisterScene(string.Format("SceneLevel_{0:d2}", i), () => LevelDesign(level));
 		}
 
 		Host.RegisterScene("SceneGameOver", () => new GameObject("GameOverRoot").AddComponent<GameOverRoot>());
@@ -161,11 +166,40 @@ public class GameHost
 	}
 
 	/// <summary>
-	/// The player's runner as the game scene holds it: inactive until GameRoot sets it up.
+	/// A difficulty scene: two road chunks to take in turn, with flower, super flower and rock spawn points;
+	/// level N's rocks are drawn from Obstacle1..Obstacle(N+1).
 	/// </summary>
-	private static GameObject Runner()
+	private static void LevelDesign(int pLevel)
+	{
+		GameObject spawner = Inactive("ChunkSpawnerDifficulty");
+		string[] rocks = Enumerable.Range(1, pLevel + 1).Select(p => "Obstacle" + p).ToArray();
+		string[][] chunks = {
+			new[] { "Flower", "Flower", "Flower" },
+			new[] { "Flower", "SuperFlower", "Flower" }
+		};
+		foreach (string[] keys in chunks)
+		{
+			GameObject chunk = new GameObject("Chunk");
+			chunk.transform.parent = spawner.transform;
+			chunk.AddComponent<ChunkTerrain>();
+			for (int i = 0; i <= keys.Length; i++)
+			{
+				GameObject point = Child(chunk.transform, "SpawnPoint");
+				point.transform.localPosition = new Vector3(3f * i - 4.5f, 0f, 10f * i + 10f);
+				Serialize(point.AddComponent<ObstacleSpawner>(), "possibleObstacles", i < keys.Length ? new[] { keys[i] } : rocks);
+			}
+		}
+		spawner.AddComponent<ChunkSpawnerDifficulty>();
+		spawner.SetActive(true);
+	}
+
+	/// <summary>
+	/// The player's runner as the game scene holds it (active: its setup looks up its collision handler).
+	/// </summary>
+	private static void Runner(Transform pRoot)
 	{
 		GameObject runner = Inactive("Runner");
+		runner.transform.parent = pRoot;
 		runner.AddComponent<Rigidbody>();
 		GameObject wheels = new GameObject("Wheels");
 		wheels.transform.parent = runner.transform;
@@ -177,8 +211,12 @@ public class GameHost
 		runner.AddComponent<CarPIDSteering>();
 		runner.AddComponent<BoxCollider>();
 		runner.AddComponent<PlayerCollisionHandler>();
-		runner.AddComponent<PlayerAnimal>();
-		return runner;
+		Child(runner.transform, "ArtRoot");
+		Child(runner.transform, "Boost").SetActive(false);
+		PlayerAnimal animal = runner.AddComponent<PlayerAnimal>();
+		animal.startSound = Child(runner.transform, "StartSound").AddComponent<AudioSource>();
+		animal.maxTurnDegrees = 100f;
+		runner.SetActive(true);
 	}
 
 	/// <summary>
@@ -191,7 +229,57 @@ public class GameHost
 
 	private static void RegisterPrefabs()
 	{
-		Prefab("Prefabs/Goal").AddComponent<GoalEntity>();
+		GameObject goal = Prefab("Prefabs/Goal");
+		goal.AddComponent<Rigidbody>().isKinematic = true;
+		goal.AddComponent<BoxCollider>().isTrigger = true;
+		goal.AddComponent<GoalEntity>();
+		Entity<FlowerEntity>("Flower");
+		Entity<SuperFlowerEntity>("SuperFlower");
+		for (int i = 1; i <= 5; i++)
+		{
+			Entity<RockEntity>("Obstacle" + i);
+		}
+		GameObject poacher = Prefab("Prefabs/EvilPoacher", Car);
+		poacher.AddComponent<BoxCollider>();
+		poacher.AddComponent<EvilPoacher>();
+		poacher.AddComponent<CarPIDSteering>();
+		poacher.AddComponent<NPCCollisionHandler>();
+		poacher.AddComponent<Traffic>();
+	}
+
+	/// <summary>
+	/// A pool's prefab: the road entity with its trigger.
+	/// </summary>
+	private static void Entity<T>(string pKey) where T : RoadEntity
+	{
+		GameObject prefab = Prefab("Pools/" + pKey);
+		prefab.AddComponent<BoxCollider>().isTrigger = true;
+		prefab.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A character's art: the adult with its animator.
+	/// </summary>
+	private static void Character(GameObject pCharacter)
+	{
+		Child(pCharacter.transform, "Adult").AddComponent<Animator>();
+	}
+
+	/// <summary>
+	/// A truck: its BoxCar on four wheels.
+	/// </summary>
+	private static void Car(GameObject pCar)
+	{
+		pCar.AddComponent<Rigidbody>();
+		GameObject wheels = Child(pCar.transform, "Wheels");
+		Serialize(pCar.AddComponent<BoxCar>(), "wheels", new[] { "FL", "FR", "BL", "BR" }.Select(p => Child(wheels.transform, p).AddComponent<SuspensionSpring>()).ToArray());
+	}
+
+	private static GameObject Child(Transform pParent, string pName)
+	{
+		GameObject child = new GameObject(pName);
+		child.transform.parent = pParent;
+		return child;
 	}
 
 	private static GameObject Inactive(string pName)
@@ -201,9 +289,13 @@ public class GameHost
 		return gameObject;
 	}
 
-	private static GameObject Prefab(string pPath)
+	private static GameObject Prefab(string pPath, Action<GameObject> pParts = null)
 	{
 		GameObject prefab = Inactive(pPath.Substring(pPath.LastIndexOf('/') + 1));
+		if (pParts != null)
+		{
+			pParts(prefab);
+		}
 		Host.RegisterResource(pPath, prefab);
 		prefab.SetActive(true);
 		return prefab;
@@ -264,6 +356,10 @@ public class GameHost
 				break;
 			case "hit":
 				Hit(words[1]);
+				Frame();
+				break;
+			case "pause":
+				Host.ApplicationPause(true);
 				Frame();
 				break;
 			case "quit":

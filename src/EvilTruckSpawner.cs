@@ -23,7 +23,7 @@ public class EvilTruckSpawner {
 
 	public bool ShouldSpawn() {
 		inUse.RemoveAll(p => p == null);
-		return Time.time >= _nextSpawnTime && inUse.Count < _maxSimultaneous;
+		return Time.time >= _nextSpawnTime && inUse.FindAll(p => p.gameObject.activeSelf).Count < _maxSimultaneous;
 	}
 
 	public void Spawn(Vector3 pPosition, Transform pTarget, ChunkTraveller pTraveller, int pHp) {
@@ -32,6 +32,7 @@ public class EvilTruckSpawner {
 			? (Object.Instantiate(prefab) as GameObject).GetComponent<EvilPoacher>()
 			: new GameObject("EvilPoacher").AddComponent<EvilPoacher>();
 
+		poacher.gameObject.SetActive(true);
 		poacher.transform.position = pPosition;
 		poacher.Setup(pTarget, pTraveller, pHp);
 

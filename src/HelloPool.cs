@@ -60,6 +60,7 @@ public static class HelloPool
 		Prepare();
 
 		GameObject instance = Object.Instantiate( prefab ) as GameObject;
+		instance.name = pKey;
 		instance.transform.parent = _root.transform;
 		instance.GetOrAddComponent<HelloPooledPrefab>().key = pKey;
 		return instance;
