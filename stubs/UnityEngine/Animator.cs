@@ -13,7 +13,7 @@ namespace UnityEngine
 		public bool GetBool(string pName)
 		{
 			bool value;
-			return _bools.TryGetValue(pName, out value) && value;
+			return _bools.TryGetValue(pName, out value) ? value : _triggers.Contains(pName);
 		}
 
 		public void SetTrigger(string pName) { _triggers.Add(pName); }

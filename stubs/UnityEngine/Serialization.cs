@@ -131,8 +131,8 @@ namespace UnityEngine
 				}
 				return copy;
 			}
-			if (!IsPlainClass(type) || pDepth >= MaxDepth) return null;
-			object clone = Activator.CreateInstance(type, true);
+			if (pDepth >= MaxDepth) return null;
+			object clone = IsPlainClass(type) ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 			CopyFields(pValue, clone, pMap, pDepth + 1);
 			return clone;
 		}
