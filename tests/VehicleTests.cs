@@ -83,6 +83,61 @@ public class VehicleTests
 	}
 
 	[Theory]
+	[InlineData(-9f, 15f)]
+	[InlineData(-3f, 30f)]
+	[InlineData(3f, -30f)]
+	[InlineData(9f, -15f)]
+	public void TrafficDrivesItsLaneAtItsSpeedOnAcrossChunks(float pLane, float pSpeed)
+	{
+		GameHost host = TestGame.Start();
+		Rigidbody runner;
+		Traffic car;
+		ChunkTraveller traveller = Road(out runner, out car);
+		car.Connect(traveller, Object.FindObjectOfType<ChunkSpawnerGraphic>().chunks[1], pLane, 25f);
+		host.Wait(4f);
+		Assert.False(car.isPooled);
+		Assert.Equal(pSpeed, car.rigidbody.velocity.z, 0);
+		Assert.Equal(pLane, car.transform.position.x, 0);
+		Assert.True((car.transform.position.z - 65f) * pSpeed > 25f * Mathf.Abs(pSpeed));
+	}
+
+	[Theory]
+	[InlineData("crash")]
+	[InlineData("fall")]
+	[InlineData("passed")]
+	[InlineData("road end")]
+	public void TrafficReturnsToThePoolAndComesBackOnANewChunk(string pHow)
+	{
+		GameHost host = TestGame.Start();
+		Rigidbody runner;
+		Traffic car;
+		ChunkTraveller traveller = Road(out runner, out car);
+		car.Connect(traveller, Object.FindObjectOfType<ChunkSpawnerGraphic>().chunks[pHow == "road end" ? 0 : 1], 3f, 1f);
+		host.Frame();
+		switch (pHow)
+		{
+			case "crash":
+				car.GetComponent<NPCCollisionHandler>().StartFade();
+				host.Wait(0.9f);
+				Assert.False(car.isPooled);
+				break;
+			case "fall":
+				car.transform.position = Vector3.down * 11f;
+				break;
+			case "passed":
+				runner.transform.position = Vector3.forward * 100f;
+				break;
+		}
+		host.Wait(0.5f);
+		Assert.True(car.isPooled);
+		Assert.False(car.gameObject.activeSelf);
+		runner.transform.position += Vector3.forward * 100f;
+		host.Frame();
+		Assert.False(car.isPooled);
+		Assert.True(car.gameObject.activeSelf);
+	}
+
+	[Theory]
 	[InlineData(typeof(CarStabilizer))]
 	[InlineData(typeof(Stabilizer))]
 	[InlineData(typeof(StabilizerStrict))]
@@ -96,5 +151,33 @@ public class VehicleTests
 		host.Frame();
 		host.Frame();
 		Assert.True(body.GetComponent<Rigidbody>().angularVelocity.z < 0f);
+	}
+
+	/// <summary>
+	/// A road of 50 m chunks streamed around a runner standing at the start, with a pool of one traffic car.
+	/// </summary>
+	static ChunkTraveller Road(out Rigidbody pRunner, out Traffic pCar)
+	{
+		BoxCar car = Car("Traffic");
+		car.gameObject.AddComponent<BoxCollider>();
+		Material paint = new Material();
+		paint.SetFloat("_Alpha", 1f);
+		paint.SetFloat("_TintColor", 1f);
+		car.gameObject.AddComponent<MeshRenderer>().material = paint;
+		car.gameObject.AddComponent<NPCCollisionHandler>();
+		car.gameObject.AddComponent<Traffic>();
+		Host.RegisterResource("Prefabs/Traffic", car.gameObject);
+		car.gameObject.SetActive(true);
+		GameObject root = new GameObject("GameRoot");
+		pRunner = new GameObject("Runner").AddComponent<Rigidbody>();
+		pRunner.isKinematic = true;
+		ChunkTraveller traveller = new GameObject("ChunkTraveller").AddComponent<ChunkTraveller>();
+		traveller.transform.parent = root.transform;
+		TrafficPool pool = traveller.GetComponent<TrafficPool>();
+		pool.carPrefab = car.gameObject;
+		pool.size = 1;
+		traveller.Setup(null, null, new GameObject("Level").AddComponent<ChunkSpawnerDifficulty>(), new GameObject("Theme").AddComponent<ChunkSpawnerGraphic>(), pRunner, 500f);
+		pCar = Object.FindObjectOfType<Traffic>();
+		return traveller;
 	}
 }
