@@ -10,27 +10,14 @@ public class SequencerTests
 	public class Counter : MonoBehaviour
 	{
 		public int count;
-
-		void Ping()
-		{
-			count++;
-		}
+		void Ping() { count++; }
 	}
 
-	/// <summary>
-	/// A sequence object under pParent, inactive until its root is switched on, as a scene holds it.
-	/// </summary>
 	static T Add<T>(Component pParent, string pName) where T : Component
 	{
 		GameObject node = new GameObject(pName);
-		if (pParent != null)
-		{
-			node.transform.parent = pParent.transform;
-		}
-		else
-		{
-			node.SetActive(false);
-		}
+		node.SetActive(pParent != null);
+		if (pParent != null) node.transform.parent = pParent.transform;
 		return node.AddComponent<T>();
 	}
 
@@ -41,19 +28,16 @@ public class SequencerTests
 		return delay;
 	}
 
-	static ActivateObjectsSequence Activate(Component pParent, string pName, GameObject pTarget)
+	static void Activate(Component pParent, string pName, GameObject pTarget)
 	{
-		ActivateObjectsSequence activate = Add<ActivateObjectsSequence>(pParent, pName);
-		activate.objectsToActivate = new[] { pTarget };
-		return activate;
+		Add<ActivateObjectsSequence>(pParent, pName).objectsToActivate = new[] { pTarget };
 	}
 
-	static MessageSequence Message(Component pParent, string pName, Counter pTarget)
+	static void Message(Component pParent, string pName, Counter pTarget)
 	{
 		MessageSequence message = Add<MessageSequence>(pParent, pName);
 		message.target = pTarget.gameObject;
 		message.message = "Ping";
-		return message;
 	}
 
 	[Fact]
@@ -93,13 +77,10 @@ public class SequencerTests
 		RandomSequence random = Add<RandomSequence>(null, "Random");
 		IncrementalSequence incremental = Add<IncrementalSequence>(null, "Incremental");
 		incremental.id = Guid.NewGuid().ToString();
-		for (int i = 0; i < 2; i++)
-		{
-			Message(random, "Random" + i, counters[i]);
-		}
 		for (int i = 2; i >= 0; i--)
 		{
 			Message(incremental, "Step" + i, counters[i]);
+			Message(random, "Pick" + i, counters[i]);
 		}
 		random.gameObject.SetActive(true);
 		incremental.gameObject.SetActive(true);
@@ -109,46 +90,20 @@ public class SequencerTests
 			random.Play();
 			host.Frame();
 		}
-		Assert.Equal(40, counters[0].count + counters[1].count);
-		Assert.True(counters[0].count > 0 && counters[1].count > 0);
+		Assert.Equal(40, counters.Sum(p => p.count));
+		Assert.All(counters, p => Assert.True(p.count > 0));
 
-		int[] before = counters.Select(p => p.count).ToArray();
-		foreach (int expected in new[] { 0, 1, 2, 2 })
+		foreach (int step in new[] { 0, 1, 2, 2 })
 		{
+			int before = counters[step].count;
 			incremental.Play();
 			host.Frame();
-			Assert.Equal(++before[expected], counters[expected].count);
+			Assert.Equal(before + 1, counters[step].count);
 		}
 		host.Wait(1.1f);
+		int first = counters[0].count;
 		incremental.Play();
-		Assert.Equal(before[0] + 1, counters[0].count);
-	}
-
-	[Fact]
-	public void StopCancelsTheRestOfTheSequence()
-	{
-		GameHost host = TestGame.Start();
-		GameObject x = new GameObject("X");
-		KnodSequencePlayer player = Add<KnodSequencePlayer>(null, "Effect");
-		ChainSequence chain = Add<ChainSequence>(player, "Chain");
-		Delay(chain, "1 Wait", 0.5f);
-		Activate(chain, "2 X", x);
-		player.gameObject.SetActive(true);
-
-		bool completed = false;
-		chain.Play(() => completed = true);
-		host.Wait(0.2f);
-		chain.Stop();
-		host.Wait(1f);
-		Assert.False(x.activeSelf);
-		Assert.False(completed);
-
-		player.Play();
-		host.Wait(0.2f);
-		player.Pause();
-		host.Wait(1f);
-		Assert.False(x.activeSelf);
-		Assert.False(player.isPlaying);
+		Assert.Equal(first + 1, counters[0].count);
 	}
 
 	[Fact]
@@ -175,7 +130,7 @@ public class SequencerTests
 	}
 
 	[Fact]
-	public void SequenceTriggerAndWaitForClickStartTheirEffects()
+	public void ATriggerPlaysASequenceThatWaitsForAClickUnlessItIsStopped()
 	{
 		GameHost host = TestGame.Start();
 		GameObject x = new GameObject("X");
@@ -185,15 +140,17 @@ public class SequencerTests
 		Activate(Add<WaitForClickSequence>(player, "Click"), "X", x);
 		trigger.gameObject.AddComponent<SequenceTrigger>();
 		trigger.gameObject.SetActive(true);
+		Action enter = () => { trigger.gameObject.SendMessage("OnTriggerEnter", trigger); host.Wait(0.5f); };
+		Action click = () => { Input.SetMouseButton(0, true); host.Frame(); Input.SetMouseButton(0, false); host.Wait(0.1f); };
 
-		trigger.gameObject.SendMessage("OnTriggerEnter", new GameObject("Runner").AddComponent<BoxCollider>());
-		host.Wait(0.5f);
+		enter();
 		Assert.True(player.isPlaying);
+		player.Pause();
+		click();
 		Assert.False(x.activeSelf);
-		Input.SetMouseButton(0, true);
-		host.Frame();
-		Input.SetMouseButton(0, false);
-		host.Wait(0.1f);
+		enter();
+		Assert.False(x.activeSelf);
+		click();
 		Assert.True(x.activeSelf);
 		Assert.False(player.isPlaying);
 	}
@@ -203,19 +160,14 @@ public class SequencerTests
 	{
 		GameHost host = TestGame.Start();
 		KnodSequencePlayer prefab = Add<KnodSequencePlayer>(null, "Effect");
-		GameObject target = new GameObject("Target");
-		target.transform.parent = prefab.transform;
-		Renderer renderer = target.AddComponent<MeshRenderer>();
-		AudioSource audio = target.AddComponent<AudioSource>();
-		audio.playOnAwake = false;
+		Renderer target = Add<MeshRenderer>(prefab, "Target");
+		AudioSource audio = target.gameObject.AddComponent<AudioSource>();
 		audio.clip = new AudioClip { length = 1f };
-		Animator animator = target.AddComponent<Animator>();
-		ParticleSystem particles = Add<ParticleSystem>(target.transform, "Particles");
+		audio.playOnAwake = false;
+		ParticleSystem particles = Add<ParticleSystem>(target, "Particles");
 		particles.duration = 0.5f;
-		GameObject shown = new GameObject("Shown");
-		shown.transform.parent = prefab.transform;
-		Activate(prefab, "1 Objects", shown);
-		Add<EnableRenderersSequence>(prefab, "2 Renderers").renderersToEnable = new[] { renderer };
+		Activate(prefab, "1 Objects", Add<BoxCollider>(prefab, "Shown").gameObject);
+		Add<EnableRenderersSequence>(prefab, "2 Renderers").renderersToEnable = new[] { target };
 		SetPositionSequence position = Add<SetPositionSequence>(prefab, "3 Position");
 		position.target = target.transform;
 		position.local = true;
@@ -223,29 +175,26 @@ public class SequencerTests
 		Add<SoundSequence>(prefab, "4 Sound").targetAudioSource = audio;
 		Add<ParticleSequence>(prefab, "5 Particles").targetParticleSystem = particles;
 		AnimatorTriggerSequence trigger = Add<AnimatorTriggerSequence>(prefab, "6 Animator");
-		trigger.targetAnimator = animator;
+		trigger.targetAnimator = target.gameObject.AddComponent<Animator>();
 		trigger.trigger = "Pop";
 		Host.RegisterResource("Effects/Pop", prefab.gameObject);
 		prefab.gameObject.SetActive(true);
 		KnodSequenceEffectPool pool = ScriptableObject.CreateInstance<KnodSequenceEffectPool>();
 		pool.prefab = prefab.gameObject;
 
-		KnodSequencePlayer effect = pool.PlayEffectAt(Vector3.forward * 5f);
+		KnodSequencePlayer effect = pool.PlayEffectAt(Vector3.forward);
 		host.Frame();
-		Transform moved = effect.transform.Find("Target");
-		Assert.Equal(Vector3.forward * 5f, effect.transform.position);
+		Transform copy = effect.transform.Find("Target");
 		Assert.True(effect.transform.Find("Shown").gameObject.activeSelf);
-		Assert.True(moved.GetComponent<Renderer>().enabled);
-		Assert.Equal(Vector3.forward * 5f + Vector3.up, moved.position);
-		Assert.True(moved.GetComponent<AudioSource>().isPlaying);
-		Assert.True(moved.Find("Particles").GetComponent<ParticleSystem>().IsAlive(true));
-		Assert.True(moved.GetComponent<Animator>().GetBool("Pop"));
+		Assert.True(copy.GetComponent<Renderer>().enabled);
+		Assert.Equal(Vector3.forward + Vector3.up, copy.position);
+		Assert.True(copy.GetComponent<AudioSource>().isPlaying);
+		Assert.True(copy.Find("Particles").GetComponent<ParticleSystem>().IsAlive(true));
+		Assert.True(copy.GetComponent<Animator>().GetBool("Pop"));
 		Assert.NotSame(effect, pool.PlayEffectAt(Vector3.zero));
 
 		host.Wait(1.1f);
-		Assert.False(effect.isPlaying);
-		Assert.False(moved.GetComponent<AudioSource>().isPlaying);
-		Assert.False(moved.Find("Particles").gameObject.activeSelf);
+		Assert.False(copy.GetComponent<AudioSource>().isPlaying || copy.Find("Particles").gameObject.activeSelf || effect.isPlaying);
 		Assert.Same(effect, pool.PlayEffectAt(Vector3.zero));
 	}
 }

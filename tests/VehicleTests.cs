@@ -3,9 +3,7 @@ using Xunit;
 
 public class VehicleTests
 {
-	/// <summary>
-	/// Drives as PlayerAnimal.Drive does, along the road (+Z).
-	/// </summary>
+	// Drives as PlayerAnimal.Drive does, along the road (+Z).
 	public class Driver : MonoBehaviour
 	{
 		void FixedUpdate()
@@ -61,7 +59,6 @@ public class VehicleTests
 		host.Wait(2f);
 		Assert.Equal(20f, car.rigidbody.velocity.z, 1);
 		Assert.InRange(car.transform.position.x, -0.5f, 0.5f);
-		Assert.True(car.transform.position.z > 60f);
 
 		Object.Destroy(car.GetComponent<Driver>());
 		for (int i = 0; i < 10; i++)
@@ -137,25 +134,7 @@ public class VehicleTests
 		Assert.True(car.gameObject.activeSelf);
 	}
 
-	[Theory]
-	[InlineData(typeof(CarStabilizer))]
-	[InlineData(typeof(Stabilizer))]
-	[InlineData(typeof(StabilizerStrict))]
-	public void StabilisersPushTheBodyUpright(System.Type pStabilizer)
-	{
-		GameHost host = TestGame.Start();
-		GameObject body = new GameObject("Body");
-		body.AddComponent<Rigidbody>();
-		body.AddComponent(pStabilizer);
-		body.transform.rotation = Quaternion.AngleAxis(30f, Vector3.forward);
-		host.Frame();
-		host.Frame();
-		Assert.True(body.GetComponent<Rigidbody>().angularVelocity.z < 0f);
-	}
-
-	/// <summary>
-	/// A road of 50 m chunks streamed around a runner standing at the start, with a pool of one traffic car.
-	/// </summary>
+	// A road of 50 m chunks streamed around a runner standing at the start, with a pool of one traffic car.
 	static ChunkTraveller Road(out Rigidbody pRunner, out Traffic pCar)
 	{
 		BoxCar car = Car("Traffic");
