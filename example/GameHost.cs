@@ -62,6 +62,7 @@ public class GameHost
 			viewMap.elephantClip = new AudioClip();
 			DonateView(manager.transform, GUICamera());
 			MapViews(manager.transform, map);
+			DialogueView(manager.transform);
 			manager.SetActive(true);
 		});
 
@@ -94,6 +95,13 @@ public class GameHost
 		Host.RegisterScene("SceneSanctuary", () => {
 			GameObject root = new GameObject("SanctuaryRoot");
 			new GameObject("Fog").AddComponent<FogSettings>().transform.parent = root.transform;
+			foreach (string creature in new[] { "CreatureRhino", "CreatureElephant" })
+			{
+				GameObject animal = new GameObject(creature);
+				animal.transform.parent = root.transform;
+				animal.AddComponent<Animator>();
+				animal.AddComponent<CreatureAnimatorController>();
+			}
 			root.AddComponent<SanctuaryRoot>();
 		});
 	}
@@ -158,6 +166,24 @@ public class GameHost
 		title.transform.parent = preview.transform;
 		title.AddComponent<Globalizedtk2dTextMesh>();
 		preview.AddComponent<ViewPreviewLevel>();
+	}
+
+	/// <summary>
+	/// The dialogue view's two sides, each with its looping talking sequence.
+	/// </summary>
+	private static void DialogueView(Transform pManager)
+	{
+		GameObject view = new GameObject("ViewDialogue");
+		view.transform.parent = pManager;
+		foreach (string side in new[] { "DialogueUp", "DialogueDown" })
+		{
+			GameObject talking = new GameObject("SequenceTalking");
+			talking.transform.parent = new GameObject("_Sequences").transform;
+			talking.transform.parent.parent = new GameObject(side).transform;
+			talking.transform.parent.parent.parent = view.transform;
+			talking.AddComponent<KnodSequences.KnodSequencePlayer>().loop = true;
+		}
+		view.AddComponent<ViewDialogue>();
 	}
 
 	/// <summary>

@@ -78,11 +78,13 @@ public class ShowHidePanel : ValidatableMonoBehaviour {
 			state = State.SHOWN;
 		} else {
 			state = State.HIDDEN;
-			gameObject.SetActive(false);
 		}
 
 		if (onComplete != null) {
 			onComplete();
+		}
+		if (state == State.HIDDEN) {
+			gameObject.SetActive(false);
 		}
 	}
 }
