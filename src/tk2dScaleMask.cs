@@ -18,7 +18,6 @@ public class tk2dScaleMask : tk2dScaleProvider
         return _object.transform.localScale;
     }
 
-    // An axis the mask stretches along keeps its layout scale; the others take the pixel perfect one.
     public override void SetScale(Vector3 value, float pResize)
     {
         Vector3 scale = _object.transform.localScale;

@@ -4,10 +4,10 @@ using UnityEngine;
 #region tk2dScaleSlicedSprite
 public class tk2dScaleSlicedSprite : tk2dScaleProvider
 {
-    internal tk2dSlicedSprite _object;
+    internal tk2dBaseSprite _object;
     PixelPerfect _pixelPerfect;
 
-    public tk2dScaleSlicedSprite(tk2dSlicedSprite pSprite, PixelPerfect pPixelPerfect)
+    public tk2dScaleSlicedSprite(tk2dBaseSprite pSprite, PixelPerfect pPixelPerfect)
     {
         this._object = pSprite;
         this._pixelPerfect = pPixelPerfect;
@@ -18,7 +18,6 @@ public class tk2dScaleSlicedSprite : tk2dScaleProvider
         return _object.scale;
     }
 
-    // An axis the 9-slice stretches along keeps its layout scale; the others take the pixel perfect one.
     public override void SetScale(Vector3 value, float pResize)
     {
         Vector3 scale = _object.scale;

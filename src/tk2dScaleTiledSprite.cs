@@ -2,31 +2,10 @@ using System;
 using UnityEngine;
 
 #region tk2dScaleTiledSprite
-public class tk2dScaleTiledSprite : tk2dScaleProvider
+public class tk2dScaleTiledSprite : tk2dScaleSlicedSprite
 {
-    internal tk2dTiledSprite _object;
-    PixelPerfect _pixelPerfect;
-
-    public tk2dScaleTiledSprite(tk2dTiledSprite pSprite, PixelPerfect pPixelPerfect)
+    public tk2dScaleTiledSprite(tk2dTiledSprite pSprite, PixelPerfect pPixelPerfect) : base(pSprite, pPixelPerfect)
     {
-        this._object = pSprite;
-        this._pixelPerfect = pPixelPerfect;
-    }
-
-    public override Vector3 GetScale()
-    {
-        return _object.scale;
-    }
-
-    // An axis the sprite stretches along keeps its layout scale; the others take the pixel perfect one.
-    public override void SetScale(Vector3 value, float pResize)
-    {
-        Vector3 scale = _object.scale;
-        if (!_pixelPerfect.Stretch9SliceHorizontal)
-            scale.x = value.x;
-        if (!_pixelPerfect.Stretch9SliceVertical)
-            scale.y = value.y;
-        _object.scale = scale;
     }
 }
 #endregion
