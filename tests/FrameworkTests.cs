@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Hello.ChainReaction;
 using Hello.Dependency;
 using Hello.Validation;
@@ -39,15 +38,6 @@ public class FrameworkTests
 		return root.AddComponent<Probe>();
 	}
 
-	static string Log(Action pAction)
-	{
-		TextWriter output = Console.Out;
-		StringWriter captured = new StringWriter();
-		Console.SetOut(captured);
-		try { pAction(); } finally { Console.SetOut(output); }
-		return captured.ToString();
-	}
-
 	[Fact]
 	public void TheBootChainLoadsTheDependenciesAndTheMenuFindsItsButtons()
 	{
@@ -70,7 +60,7 @@ public class FrameworkTests
 	public void GetElementFindsExistingObjectsWithoutReporting(string pPath, string pFound)
 	{
 		Probe probe = Scene();
-		string log = Log(() => Assert.Equal(pFound, probe.Get<Transform>(pPath).FullName()));
+		string log = TestGame.Log(() => Assert.Equal(pFound, probe.Get<Transform>(pPath).FullName()));
 		Assert.Equal("", log);
 	}
 
@@ -84,7 +74,7 @@ public class FrameworkTests
 		Assert.Same(added, probe.transform.Find("A").GetComponent<Rigidbody>());
 
 		AudioSource created = null;
-		string log = Log(() => created = probe.Get<AudioSource>("A/Missing/New"));
+		string log = TestGame.Log(() => created = probe.Get<AudioSource>("A/Missing/New"));
 		Assert.Equal("Root/A/Missing/New", created.transform.FullName());
 		Assert.Single(log.Split('\n'), p => p.Contains("Validation failed: no \"A/Missing/New\""));
 		Assert.Same(created, probe.Get<AudioSource>("A/Missing/New"));

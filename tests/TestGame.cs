@@ -28,6 +28,25 @@ public static class TestGame
 	}
 
 	/// <summary>
+	/// What the game prints while the action runs.
+	/// </summary>
+	public static string Log(Action pAction)
+	{
+		TextWriter output = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			pAction();
+		}
+		finally
+		{
+			Console.SetOut(output);
+		}
+		return log.ToString();
+	}
+
+	/// <summary>
 	/// Runs frames until the session is in the named state, or fails after the given time.
 	/// </summary>
 	public static void WaitFor(this GameHost pHost, string pState, float pSeconds = 10f)
