@@ -74,6 +74,7 @@ public class GameHost
 			GameRoot gameRoot = root.AddComponent<GameRoot>();
 			gameRoot.rhinoSound = new AudioClip();
 			gameRoot.elephantSound = new AudioClip();
+			Child(root.transform, "ChunkTraveller").AddComponent<ChunkTraveller>().GetComponent<TrafficPool>().carPrefab = Resources.Load("Traffic/OnRoadVehicle01") as GameObject;
 			Runner(root.transform);
 			root.SetActive(true);
 		});
@@ -271,6 +272,11 @@ public class GameHost
 		poacher.AddComponent<CarPIDSteering>();
 		poacher.AddComponent<NPCCollisionHandler>();
 		poacher.AddComponent<Traffic>();
+		GameObject traffic = Prefab("Traffic/OnRoadVehicle01", Car);
+		traffic.AddComponent<BoxCollider>();
+		traffic.AddComponent<CarPIDSteering>();
+		traffic.AddComponent<NPCCollisionHandler>();
+		traffic.AddComponent<Traffic>();
 	}
 
 	/// <summary>

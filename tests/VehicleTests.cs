@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -132,6 +133,22 @@ public class VehicleTests
 		host.Frame();
 		Assert.False(car.isPooled);
 		Assert.True(car.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ATrafficCarInALevelFromTheStartDrivesAndIsHitDamagingThePlayerThenFadesBackToThePool()
+	{
+		GameHost host = PlayTests.StartLevel();
+		GameSession game = TestGame.session.gameSession;
+		host.Wait(2f);
+		Assert.Contains(Object.FindObjectsOfType<Traffic>(), p => p.name == "OnRoadVehicle01(Clone)" && !p.isPooled && Mathf.Abs(p.rigidbody.velocity.z) >= 15f);
+		float stamina = game.stamina;
+		host.Run("hit OnRoadVehicle01(Clone)");
+		Assert.Equal(stamina + game.POACHER_CAR_DAMAGE, game.stamina, 2);
+		Traffic car = Object.FindObjectsOfType<NPCCollisionHandler>().Single(p => p.damagedPlayer).GetComponent<Traffic>();
+		host.Wait(1.1f);
+		Assert.True(car.isPooled);
+		Assert.False(car.gameObject.activeSelf);
 	}
 
 	// A road of 50 m chunks streamed around a runner standing at the start, with a pool of one traffic car.
