@@ -65,6 +65,9 @@ public class GameHost
 			DialogueView(manager.transform);
 			GameObject hud = Child(manager.transform, "ViewHUD");
 			Child(hud.transform, "ButtonBoost").AddComponent<Animator>();
+			GameObject fade = Child(Child(hud.transform, "_Sequences").transform, "FadeToBlack");
+			Child(fade.transform, "Fade").AddComponent<DelaySequence>().delay = 1f;
+			fade.AddComponent<KnodSequences.KnodSequencePlayer>();
 			hud.AddComponent<ViewHUD>();
 			manager.SetActive(true);
 		});
@@ -95,7 +98,14 @@ public class GameHost
 			Host.RegisterScene(string.Format("SceneLevel_{0:d2}", i), () => LevelDesign(level));
 		}
 
-		Host.RegisterScene("SceneGameOver", () => new GameObject("GameOverRoot").AddComponent<GameOverRoot>());
+		Host.RegisterScene("SceneGameOver", () => {
+			GameObject root = new GameObject("GameOverRoot");
+			foreach (string animal in new[] { "RhinoEnd", "ElephantEnd", "RhinoBabyEnd", "ElephantBabyEnd" })
+			{
+				Child(root.transform, animal);
+			}
+			root.AddComponent<GameOverRoot>();
+		});
 
 		Host.RegisterScene("SceneSanctuary", () => {
 			GameObject root = new GameObject("SanctuaryRoot");

@@ -30,6 +30,7 @@ public class StateGameWin : UDBaseState
 	
 	private void SetMissionCleared(Mission mission){
 		session.playerInfo.AquireAttribute(mission);
+		mission.SetStarBest();
 		session.Save();
 	}
 
