@@ -33,7 +33,7 @@ namespace UnityEngine
 
 		private static bool IsSerialized(FieldInfo pField)
 		{
-			if (pField.IsStatic || pField.IsInitOnly || pField.IsNotSerialized) return false;
+			if (pField.IsStatic || pField.IsInitOnly || pField.IsDefined(typeof(NonSerializedAttribute), false)) return false;
 			bool declared = pField.IsPublic || pField.IsDefined(typeof(SerializeField), false) || pField.DeclaringType.Assembly == typeof(Object).Assembly;
 			return declared && IsSerializable(pField.FieldType);
 		}
