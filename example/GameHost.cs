@@ -370,34 +370,47 @@ public class GameHost
 		{
 			return !Host.quitRequested;
 		}
-		switch (words[0])
+		try
+		{
+			Command(words, pLine);
+		}
+		catch (ArgumentException e)
+		{
+			Debug.LogWarning(e.Message);
+		}
+		return !Host.quitRequested;
+	}
+
+	private void Command(string[] pWords, string pLine)
+	{
+		switch (pWords[0])
 		{
 			case "tap":
-				Button(words[1]).SimulateClick();
+				Button(pWords[1]).SimulateClick();
 				Frame();
 				break;
 			case "hold":
-				tk2dUIItem item = Button(words[1]);
+				tk2dUIItem item = Button(pWords[1]);
 				item.SimulatePress(item.Touch.position);
-				Wait(Seconds(words[2]));
+				Wait(Seconds(pWords[2]));
 				item.SimulateRelease();
 				Frame();
 				break;
 			case "drag":
-				Drag(Button(words[1]), new Vector2(Seconds(words[2]), Seconds(words[3])));
+				Drag(Button(pWords[1]), new Vector2(Seconds(pWords[2]), Seconds(pWords[3])));
 				break;
 			case "key":
-				KeyCode key = (KeyCode) Enum.Parse(typeof(KeyCode), words[1]);
+				KeyCode key = (KeyCode) Enum.Parse(typeof(KeyCode), pWords[1]);
 				Input.SetKey(key, true);
 				Frame();
 				Input.SetKey(key, false);
 				Frame();
 				break;
 			case "wait":
-				Wait(Seconds(words[1]));
+				Wait(Seconds(pWords[1]));
 				break;
 			case "hit":
-				Hit(words[1]);
+				Hit(pWords[1]);
 				Frame();
 				break;
 			case "pause":
@@ -411,7 +424,6 @@ public class GameHost
 				Debug.LogWarning("Unknown command: " + pLine);
 				break;
 		}
-		return !Host.quitRequested;
 	}
 
 	private static float Seconds(string pText)
@@ -427,7 +439,7 @@ public class GameHost
 	private static tk2dUIItem Button(string pName)
 	{
 		GameObject button = Active(pName);
-		if (button == null || button.GetComponent<tk2dUIItem>() == null)
+		if (button == null || button.GetComponent<tk2dUIItem>() == null || (button.GetComponent<Collider>() != null && !button.GetComponent<Collider>().enabled))
 		{
 			throw new ArgumentException("No active button " + pName);
 		}

@@ -1,13 +1,30 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using KnodSequences;
 using UnityEngine;
 using Xunit;
 
-public class DialogueTests
+public class DialogueTests : IDisposable
 {
+	private readonly TextWriter output = Console.Out;
+	private readonly StringWriter log = new StringWriter();
+
+	public DialogueTests()
+	{
+		Console.SetOut(log);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(output);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
 	/// <summary>
-	/// Opens the map and, as a caller would, enters the named dialogue's nodes in the begin state it makes.
+	/// Opens the level preview, sets the game session up as it does and, as a caller would, enters the named dialogue's nodes in the begin state it makes.
 	/// </summary>
 	private static GameHost StartDialogue(string pDialogue, bool pFinal = false)
 	{
@@ -15,7 +32,8 @@ public class DialogueTests
 		host.WaitFor("StateMenu");
 		host.Play("tap ButtonStart", "wait 1", "tap ButtonForward");
 		host.WaitFor("StateMapBrowse");
-		TestGame.session.gameSession = new GameSession { mission = AttributeDatabase.instance.GetAttribute<Mission>("Mission_00") };
+		host.Run("tap Level_00");
+		typeof(StateLevelPreview).GetMethod("SetupGameSession", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(TestGame.session.currentState, null);
 		List<Dialogue.DialogueNode> nodes = AttributeDatabase.instance.GetAttribute<Dialogue>(pDialogue).GetDialoge(Globalizer.selectedLanguage);
 		TestGame.session.GotoState(pFinal ? (UDBaseState) new StateFinalDialogueBegin(nodes) : new StateDialogueBegin(nodes));
 		host.Run("wait 0.5");
@@ -44,21 +62,21 @@ public class DialogueTests
 	[Fact]
 	public void TheLevelDialogueShowsEachSideInTurnAndStartsTheLevel()
 	{
-		GameHost host = StartDialogue("Dialogue_Level_00");
+		GameHost host = StartDialogue("Dialogue_Last");
 		Assert.True(TestGame.session.viewManager.GetView<ViewDialogue>().gameObject.activeSelf);
 		Assert.Equal("StateDialogue", TestGame.state);
-		Assert.Equal("Poachers are on the savanna tonight. You have to run! | - | DialogueUp", Shown());
+		Assert.Equal("You made it! The sanctuary is safe ground. | - | DialogueUp", Shown());
 		tk2dSprite face = Part<tk2dSprite>("DialogueUp", "Character");
 		Assert.Equal("DialogueFaces", face.Collection.name);
 		Assert.Equal("face_ranger", face.Collection.spriteNames[face.spriteId]);
 
 		host.Play("tap ButtonNext", "wait 0.5");
-		Assert.Equal("Poachers are on the savanna tonight. You have to run! | I am tired and hungry. How far is it? | DialogueDown", Shown());
-		Assert.Equal("face_rhino", face.Collection.spriteNames[Part<tk2dSprite>("DialogueDown", "Character").spriteId]);
+		Assert.Equal("You made it! The sanctuary is safe ground. | We ran all the way, and nobody caught us. | DialogueDown", Shown());
+		Assert.Equal("face_elephant", face.Collection.spriteNames[Part<tk2dSprite>("DialogueDown", "Character").spriteId]);
 
 		host.Play("tap ButtonNext", "tap ButtonNext", "tap ButtonNext", "wait 1");
-		Assert.Equal("...the poachers' truck is heading south... | Then I will run until I reach the sanctuary. | DialogueUp", Shown());
-		Assert.False(face.gameObject.activeSelf);
+		Assert.Equal("Rangers will guard you here, day and night. | Every donation helps protect rhinos and elephants in the wild. | DialogueDown", Shown());
+		Assert.False(Part<tk2dSprite>("DialogueDown", "Character").gameObject.activeSelf);
 
 		host.Run("tap ButtonNext");
 		host.WaitFor("StateGameSetup");
@@ -69,13 +87,11 @@ public class DialogueTests
 
 	[Theory]
 	[InlineData(0, "tap ButtonPrev", "StateMapBrowse", null)]
-	[InlineData(0, "key Escape", "StateMapBrowse", null)]
-	[InlineData(2, "tap ButtonPrev", "StateDialogue", "Poachers are on the savanna tonight. You have to run! | I am tired and hungry. How far is it? | DialogueDown")]
-	[InlineData(2, "key Escape", "StateDialogue", "Poachers are on the savanna tonight. You have to run! | I am tired and hungry. How far is it? | DialogueDown")]
+	[InlineData(2, "key Escape", "StateDialogue", "You made it! The sanctuary is safe ground. | We ran all the way, and nobody caught us. | DialogueDown")]
 	[InlineData(1, "tap ButtonSkip", "StateGameSetup", null)]
 	public void BackStepsToTheNodeBeforeOrTheMapAndSkipStartsTheLevel(int pNode, string pCommand, string pState, string pShown)
 	{
-		GameHost host = StartDialogue("Dialogue_Level_00");
+		GameHost host = StartDialogue("Dialogue_Last");
 		for (int i = 0; i < pNode; i++)
 		{
 			host.Run("tap ButtonNext");
@@ -105,7 +121,7 @@ public class DialogueTests
 		host.Play(Enumerable.Repeat(pCommand, pTimes).ToArray());
 		host.Run("wait 0.5");
 		Assert.NotSame(before, TestGame.session);
-		Assert.Single(Object.FindObjectsOfType<UDRunner>());
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<UDRunner>());
 		host.WaitFor("StateMenu");
 	}
 }

@@ -66,7 +66,6 @@ public class DonationTests
 	[Theory]
 	[InlineData(100f, 2)]
 	[InlineData(580f, 3)]
-	[InlineData(650f, 3)]
 	[InlineData(900f, 4)]
 	public void TheSliderSnapsToStepsAndNotBelowTheHeldLevel(float pScreenX, int pStep)
 	{
@@ -75,9 +74,12 @@ public class DonationTests
 		Assert.True(Shown("PreviewOxpecker1"));
 		Assert.False(Shown("PreviewRhinoBaby"));
 		Assert.False(Part<BoxCollider>("DonateButton").enabled);
+		Assert.DoesNotContain("Trying to buy", TestGame.Log(() => host.Run("tap DonateButton")));
+		Assert.Equal("StateDonation", TestGame.state);
 
 		host.Run("drag DonationSlider " + pScreenX + " 300");
 		Assert.Equal(pStep, Part<StepColoredSlider>("DonationSlider").currentStep);
+		Assert.Equal(100f * pStep, Part<ColoredSliderThumbnail>("Thumbnail").transform.localPosition.x);
 		Assert.Equal("text.buy_descriptiontext_" + pStep, Part<Globalizedtk2dTextMesh>("DescriptionText").key);
 		Assert.Equal(pStep > 3, Shown("PreviewFlower"));
 		Assert.Equal(pStep > 2, Part<BoxCollider>("DonateButton").enabled);

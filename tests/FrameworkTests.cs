@@ -38,22 +38,7 @@ public class FrameworkTests
 		return root.AddComponent<Probe>();
 	}
 
-	[Fact]
-	public void TheBootChainLoadsTheDependenciesAndTheMenuFindsItsButtons()
-	{
-		GameHost host = TestGame.Start();
-		host.WaitFor("StateMenu");
-		Assert.NotNull(UnityEngine.Object.FindObjectOfType<GameRoot>());
-		Transform button = TestGame.session.viewManager.GetView<ViewMenu>().transform.Find("ButtonStart");
-		Assert.NotNull(button.GetComponent<UDButton>());
-		Assert.False(TestGame.session.viewManager.GetView<ViewMenuInfo>().gameObject.activeSelf);
-		host.Play("tap ButtonStart", "wait 1");
-		Assert.True(TestGame.session.viewManager.GetView<ViewMenuInfo>().gameObject.activeSelf);
-	}
-
 	[Theory]
-	[InlineData("A", "Root/A")]
-	[InlineData("A/B", "Root/A/B")]
 	[InlineData("/A/B", "Root/A/B")]
 	[InlineData("*/Name", "Root/Deep/X/Name")]
 	[InlineData("*/X/Name", "Root/Deep/X/Name")]

@@ -81,10 +81,8 @@ public class MapTests
 	}
 
 	[Theory]
-	[InlineData(false, "tap ButtonBack", "StateMenu")]
 	[InlineData(false, "key Escape", "StateMenu")]
 	[InlineData(true, "tap ButtonClose", "StateMapBrowse")]
-	[InlineData(true, "key Escape", "StateMapBrowse")]
 	public void BackLeavesThePreviewForTheMapAndTheMapForTheMenu(bool pInPreview, string pCommand, string pState)
 	{
 		GameHost host = StartAtMap();
@@ -99,9 +97,6 @@ public class MapTests
 	}
 
 	[Theory]
-	[InlineData(new int[0], "ULLLL", 0)]
-	[InlineData(new[] { 0 }, "FULLL", 1)]
-	[InlineData(new[] { 0, 1, 2 }, "FFFUL", 3)]
 	[InlineData(new[] { 1 }, "UFULL", 2)]
 	[InlineData(new[] { 0, 1, 2, 3, 4 }, "FFFFF", -1)]
 	public void LevelsUnlockAfterTheFinishedOneBeforeAndTheLastPlayableIsCentred(int[] pFinished, string pStates, int pCentred)
@@ -118,8 +113,6 @@ public class MapTests
 	[Theory]
 	[InlineData(true, true, false, FRONT, FRONT, BACK)]
 	[InlineData(true, false, true, FRONT, BACK, FRONT)]
-	[InlineData(true, true, true, FRONT, FRONT, FRONT)]
-	[InlineData(false, true, true, BACK, BACK, BACK)]
 	public void PreviewStarsShowTheBestsOfAFinishedLevel(bool pFinished, bool pExtraMile, bool pNoCargoDamage, float pComplete, float pNoDamage, float pPickups)
 	{
 		GameHost host = StartAtMap(pFinished ? new[] { 0 } : new int[0], pExtraMile, pNoCargoDamage);

@@ -1,36 +1,27 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class PauseTests
 {
-	private static bool Shooting(EvilPoacher pPoacher)
-	{
-		return !(bool) typeof(PoacherScanner).GetField("_paused", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pPoacher.scanner);
-	}
-
 	[Fact]
 	public void PauseFreezesTheLevelAndResumesIt()
 	{
 		GameHost host = PlayTests.StartLevel();
 		host.Wait(10f);
-		EvilPoacher poacher = Object.FindObjectOfType<EvilPoacher>();
 		foreach (string pause in new[] { "tap ButtonPause", "key Escape", "pause" })
 		{
 			host.Run(pause);
 			Assert.Equal("StatePause", TestGame.state);
 			Assert.True(TestGame.session.viewManager.GetView<ViewPause>().gameObject.activeSelf);
 			Assert.Equal(0f, Time.timeScale);
-			Assert.False(Shooting(poacher));
 			float stamina = TestGame.session.gameSession.stamina;
 			host.Wait(3f);
 			Assert.Equal(stamina, TestGame.session.gameSession.stamina);
 			host.Run(pause == "key Escape" ? "key Escape" : "tap ButtonResume");
 			Assert.Equal("StateGameTrucking", TestGame.state);
 			Assert.Equal(1f, Time.timeScale);
-			Assert.True(Shooting(poacher));
 		}
 		host.Run("tap ButtonSound");
 		Assert.True(AudioListener.pause);

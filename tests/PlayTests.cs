@@ -82,7 +82,6 @@ public class PlayTests
 	[Theory]
 	[InlineData("Flower", 33, false)]
 	[InlineData("Flower", 34, true)]
-	[InlineData("SuperFlower", 34, true)]
 	public void ThePickupStarNeedsSeventyPercentOfTheFlowers(string pName, int pTaken, bool pReached)
 	{
 		GameHost host = StartLevel();

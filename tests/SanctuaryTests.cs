@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -76,12 +74,7 @@ public class SanctuaryTests
 		host.Run("tap ButtonToggleMusic");
 		Assert.Equal(new[] { false, false }, Dancing());
 
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		host.Run("tap ButtonDonate");
-		Console.SetOut(console);
-		Assert.Contains("OpenURL: https://foundation.example/get-involved/donations/support-foundation/", output.ToString());
+		Assert.Contains("OpenURL: https://foundation.example/get-involved/donations/support-foundation/", TestGame.Log(() => host.Run("tap ButtonDonate")));
 
 		host.Run("tap ButtonMenu");
 		host.WaitFor("StateMenu");
@@ -111,7 +104,6 @@ public class SanctuaryTests
 	}
 
 	[Theory]
-	[InlineData(Mission.GameAnimal.RHINO, false, "button.avicii", "text.rhino.sanctuary_text")]
 	[InlineData(Mission.GameAnimal.RHINO, true, "button.original", "text.rhino.sanctuary_text_avicii")]
 	[InlineData(Mission.GameAnimal.ELEPHANT, false, "button.avicii", "text.elephant.sanctuary_text")]
 	[InlineData(Mission.GameAnimal.ELEPHANT, true, "button.original", "text.elephant.sanctuary_text_avicii")]

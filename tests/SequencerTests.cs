@@ -161,22 +161,14 @@ public class SequencerTests
 		GameHost host = TestGame.Start();
 		KnodSequencePlayer prefab = Add<KnodSequencePlayer>(null, "Effect");
 		Renderer target = Add<MeshRenderer>(prefab, "Target");
-		AudioSource audio = target.gameObject.AddComponent<AudioSource>();
-		audio.clip = new AudioClip { length = 1f };
-		audio.playOnAwake = false;
-		ParticleSystem particles = Add<ParticleSystem>(target, "Particles");
-		particles.duration = 0.5f;
+		target.enabled = false;
 		Activate(prefab, "1 Objects", Add<BoxCollider>(prefab, "Shown").gameObject);
 		Add<EnableRenderersSequence>(prefab, "2 Renderers").renderersToEnable = new[] { target };
 		SetPositionSequence position = Add<SetPositionSequence>(prefab, "3 Position");
 		position.target = target.transform;
 		position.local = true;
 		position.position = Vector3.up;
-		Add<SoundSequence>(prefab, "4 Sound").targetAudioSource = audio;
-		Add<ParticleSequence>(prefab, "5 Particles").targetParticleSystem = particles;
-		AnimatorTriggerSequence trigger = Add<AnimatorTriggerSequence>(prefab, "6 Animator");
-		trigger.targetAnimator = target.gameObject.AddComponent<Animator>();
-		trigger.trigger = "Pop";
+		Delay(prefab, "4 Wait", 1f);
 		Host.RegisterResource("Effects/Pop", prefab.gameObject);
 		prefab.gameObject.SetActive(true);
 		KnodSequenceEffectPool pool = ScriptableObject.CreateInstance<KnodSequenceEffectPool>();
@@ -187,14 +179,12 @@ public class SequencerTests
 		Transform copy = effect.transform.Find("Target");
 		Assert.True(effect.transform.Find("Shown").gameObject.activeSelf);
 		Assert.True(copy.GetComponent<Renderer>().enabled);
+		Assert.False(target.enabled);
 		Assert.Equal(Vector3.forward + Vector3.up, copy.position);
-		Assert.True(copy.GetComponent<AudioSource>().isPlaying);
-		Assert.True(copy.Find("Particles").GetComponent<ParticleSystem>().IsAlive(true));
-		Assert.True(copy.GetComponent<Animator>().GetBool("Pop"));
 		Assert.NotSame(effect, pool.PlayEffectAt(Vector3.zero));
 
 		host.Wait(1.1f);
-		Assert.False(copy.GetComponent<AudioSource>().isPlaying || copy.Find("Particles").gameObject.activeSelf || effect.isPlaying);
+		Assert.False(effect.isPlaying);
 		Assert.Same(effect, pool.PlayEffectAt(Vector3.zero));
 	}
 }

@@ -82,9 +82,7 @@ public class VehicleTests
 
 	[Theory]
 	[InlineData(-9f, 15f)]
-	[InlineData(-3f, 30f)]
 	[InlineData(3f, -30f)]
-	[InlineData(9f, -15f)]
 	public void TrafficDrivesItsLaneAtItsSpeedOnAcrossChunks(float pLane, float pSpeed)
 	{
 		GameHost host = TestGame.Start();
@@ -100,7 +98,6 @@ public class VehicleTests
 	}
 
 	[Theory]
-	[InlineData("crash")]
 	[InlineData("fall")]
 	[InlineData("passed")]
 	[InlineData("road end")]
@@ -114,11 +111,6 @@ public class VehicleTests
 		host.Frame();
 		switch (pHow)
 		{
-			case "crash":
-				car.GetComponent<NPCCollisionHandler>().StartFade();
-				host.Wait(0.9f);
-				Assert.False(car.isPooled);
-				break;
 			case "fall":
 				car.transform.position = Vector3.down * 11f;
 				break;

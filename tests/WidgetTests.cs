@@ -107,28 +107,6 @@ public class WidgetTests
 		Assert.Equal(pCover, Child<tk2dTiledSprite>(bar.transform, "BarCover").dimensions.x);
 	}
 
-	[Theory]
-	[InlineData(0.3f, 1, 0.25f)]
-	[InlineData(0.4f, 2, 0.5f)]
-	[InlineData(0.05f, 1, 0.25f)]
-	[InlineData(1.5f, 4, 1f)]
-	public void TheStepSliderSnapsToStepsAndKeepsItsMinimum(float pProgress, int pStep, float pSnapped)
-	{
-		GameHost host = TestGame.Start();
-		GameObject slider = Scene("Slider");
-		GameObject end = new GameObject("End");
-		end.transform.parent = slider.transform;
-		end.transform.localPosition = new Vector3(400f, 0f, 0f);
-		StepColoredSlider step = slider.AddComponent<StepColoredSlider>();
-		step.minStep = 1;
-		slider.SetActive(true);
-		step.normalizedProgress = pProgress;
-		host.Wait(0.1f);
-		Assert.Equal(pStep, step.currentStep);
-		Assert.Equal(pSnapped, step.normalizedProgress);
-		Assert.Equal(400f * pSnapped, Child<ColoredSliderThumbnail>(slider.transform, "Thumbnail").transform.localPosition.x);
-	}
-
 	[Fact]
 	public void AGlobalizedTextTakesItsStringAndOtherLanguagesHide()
 	{

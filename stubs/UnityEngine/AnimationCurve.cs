@@ -6,14 +6,7 @@ namespace UnityEngine
 	[Serializable]
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
-
-		public AnimationCurve() : this(new Keyframe[0]) { }
-
-		public AnimationCurve(params Keyframe[] pKeys)
-		{
-			keys = pKeys;
-		}
+		public Keyframe[] keys = new Keyframe[0];
 
 		public float Evaluate(float pTime)
 		{

@@ -27,11 +27,6 @@ namespace UnityEngine
 			Host.QueueSceneLoad(pName, false, null);
 		}
 
-		public static void LoadLevelAdditive(string pName)
-		{
-			Host.QueueSceneLoad(pName, true, null);
-		}
-
 		public static AsyncOperation LoadLevelAdditiveAsync(string pName)
 		{
 			AsyncOperation operation = new AsyncOperation();

@@ -14,10 +14,6 @@ namespace UnityEngine
 
 		public string tag { get; set; }
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string pName)
 		{
 			name = pName;
@@ -91,11 +87,6 @@ namespace UnityEngine
 			return (T)GetComponent(typeof(T));
 		}
 
-		public T[] GetComponents<T>() where T : Component
-		{
-			return _components.FindAll(c => c is T).ConvertAll(c => (T)c).ToArray();
-		}
-
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			T[] found = GetComponentsInChildren<T>(false);
@@ -143,15 +134,6 @@ namespace UnityEngine
 		#endregion
 
 		#region Find
-		public static GameObject Find(string pName)
-		{
-			foreach (GameObject gameObject in Host.SceneObjects())
-			{
-				if (gameObject.name == pName && gameObject.activeInHierarchy) return gameObject;
-			}
-			return null;
-		}
-
 		public static GameObject FindGameObjectWithTag(string pTag)
 		{
 			foreach (GameObject gameObject in Host.SceneObjects())

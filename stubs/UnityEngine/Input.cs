@@ -8,12 +8,9 @@ namespace UnityEngine
 		private static HashSet<KeyCode> _keys = new HashSet<KeyCode>();
 		private static HashSet<KeyCode> _keysBefore = new HashSet<KeyCode>();
 		private static HashSet<KeyCode> _keysDown = new HashSet<KeyCode>();
-		private static HashSet<KeyCode> _keysUp = new HashSet<KeyCode>();
 		private static HashSet<int> _buttons = new HashSet<int>();
 		private static HashSet<int> _buttonsBefore = new HashSet<int>();
 		private static HashSet<int> _buttonsDown = new HashSet<int>();
-
-		public static Vector3 mousePosition { get; set; }
 
 		public static Touch[] touches
 		{
@@ -28,11 +25,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode pKey)
 		{
 			return _keysDown.Contains(pKey);
-		}
-
-		public static bool GetKeyUp(KeyCode pKey)
-		{
-			return _keysUp.Contains(pKey);
 		}
 
 		public static bool GetMouseButtonDown(int pButton)
@@ -57,8 +49,6 @@ namespace UnityEngine
 		{
 			_keysDown = new HashSet<KeyCode>(_keys);
 			_keysDown.ExceptWith(_keysBefore);
-			_keysUp = new HashSet<KeyCode>(_keysBefore);
-			_keysUp.ExceptWith(_keys);
 			_keysBefore = new HashSet<KeyCode>(_keys);
 			_buttonsDown = new HashSet<int>(_buttons);
 			_buttonsDown.ExceptWith(_buttonsBefore);
@@ -70,11 +60,9 @@ namespace UnityEngine
 			_keys.Clear();
 			_keysBefore.Clear();
 			_keysDown.Clear();
-			_keysUp.Clear();
 			_buttons.Clear();
 			_buttonsBefore.Clear();
 			_buttonsDown.Clear();
-			mousePosition = Vector3.zero;
 		}
 		#endregion
 	}

@@ -7,15 +7,5 @@ namespace UnityEngine
 		public float value;
 		public float inTangent;
 		public float outTangent;
-
-		public Keyframe(float pTime, float pValue) : this(pTime, pValue, 0f, 0f) { }
-
-		public Keyframe(float pTime, float pValue, float pInTangent, float pOutTangent)
-		{
-			time = pTime;
-			value = pValue;
-			inTangent = pInTangent;
-			outTangent = pOutTangent;
-		}
 	}
 }

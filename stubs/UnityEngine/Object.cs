@@ -62,16 +62,6 @@ namespace UnityEngine
 		#region Instantiate / Destroy
 		public static Object Instantiate(Object pOriginal)
 		{
-			return Clone(pOriginal, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static Object Instantiate(Object pOriginal, Vector3 pPosition, Quaternion pRotation)
-		{
-			return Clone(pOriginal, true, pPosition, pRotation);
-		}
-
-		private static Object Clone(Object pOriginal, bool pPlace, Vector3 pPosition, Quaternion pRotation)
-		{
 			Component component = pOriginal as Component;
 			GameObject gameObject = component != null ? component.gameObject : pOriginal as GameObject;
 			if (gameObject == null)
@@ -83,8 +73,8 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject root = Host.CloneHierarchy(gameObject, map);
 			root.name = gameObject.name + "(Clone)";
-			root.transform.position = pPlace ? pPosition : gameObject.transform.position;
-			root.transform.rotation = pPlace ? pRotation : gameObject.transform.rotation;
+			root.transform.position = gameObject.transform.position;
+			root.transform.rotation = gameObject.transform.rotation;
 			Host.FinishClone(root, map);
 			return component != null ? map[component] : root;
 		}
@@ -92,11 +82,6 @@ namespace UnityEngine
 		public static void Destroy(Object pObject)
 		{
 			Host.QueueDestroy(pObject, 0f);
-		}
-
-		public static void Destroy(Object pObject, float pDelay)
-		{
-			Host.QueueDestroy(pObject, pDelay);
 		}
 
 		public static void DontDestroyOnLoad(Object pTarget)

@@ -11,7 +11,6 @@ namespace UnityEngine
 		private class Store
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -41,17 +40,6 @@ namespace UnityEngine
 			return store.ints.TryGetValue(pKey, out value) ? value : pDefault;
 		}
 
-		public static float GetFloat(string pKey)
-		{
-			return GetFloat(pKey, 0f);
-		}
-
-		public static float GetFloat(string pKey, float pDefault)
-		{
-			float value;
-			return store.floats.TryGetValue(pKey, out value) ? value : pDefault;
-		}
-
 		public static string GetString(string pKey)
 		{
 			return GetString(pKey, "");
@@ -62,40 +50,21 @@ namespace UnityEngine
 			string value;
 			return store.strings.TryGetValue(pKey, out value) ? value : pDefault;
 		}
-
-		public static bool HasKey(string pKey)
-		{
-			return store.ints.ContainsKey(pKey) || store.floats.ContainsKey(pKey) || store.strings.ContainsKey(pKey);
-		}
 		#endregion
 
 		#region Set
 		public static void SetInt(string pKey, int pValue)
 		{
-			DeleteKey(pKey);
+			store.strings.Remove(pKey);
 			store.ints[pKey] = pValue;
-			Save();
-		}
-
-		public static void SetFloat(string pKey, float pValue)
-		{
-			DeleteKey(pKey);
-			store.floats[pKey] = pValue;
 			Save();
 		}
 
 		public static void SetString(string pKey, string pValue)
 		{
-			DeleteKey(pKey);
+			store.ints.Remove(pKey);
 			store.strings[pKey] = pValue;
 			Save();
-		}
-
-		public static void DeleteKey(string pKey)
-		{
-			store.ints.Remove(pKey);
-			store.floats.Remove(pKey);
-			store.strings.Remove(pKey);
 		}
 
 		public static void Save()

@@ -77,7 +77,6 @@ namespace UnityEngine
 			switch (pMode)
 			{
 				case ForceMode.Force: pPerSecond += pAmount / mass; break;
-				case ForceMode.Acceleration: pPerSecond += pAmount; break;
 				case ForceMode.Impulse: pAtOnce += pAmount / mass; break;
 				case ForceMode.VelocityChange: pAtOnce += pAmount; break;
 			}

@@ -42,8 +42,6 @@ namespace UnityEngine
 			return new Vector3(pLhs.y * pRhs.z - pLhs.z * pRhs.y, pLhs.z * pRhs.x - pLhs.x * pRhs.z, pLhs.x * pRhs.y - pLhs.y * pRhs.x);
 		}
 
-		public static Vector3 Scale(Vector3 pA, Vector3 pB) { return new Vector3(pA.x * pB.x, pA.y * pB.y, pA.z * pB.z); }
-
 		public static float Distance(Vector3 pA, Vector3 pB) { return (pA - pB).magnitude; }
 
 		public static float Angle(Vector3 pFrom, Vector3 pTo)
