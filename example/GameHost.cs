@@ -439,7 +439,8 @@ public class GameHost
 	private static tk2dUIItem Button(string pName)
 	{
 		GameObject button = Active(pName);
-		if (button == null || button.GetComponent<tk2dUIItem>() == null || (button.GetComponent<Collider>() != null && !button.GetComponent<Collider>().enabled))
+		Collider touch = button == null ? null : button.GetComponent<Collider>();
+		if (button == null || button.GetComponent<tk2dUIItem>() == null || (touch != null && !touch.enabled))
 		{
 			throw new ArgumentException("No active button " + pName);
 		}

@@ -8,12 +8,6 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		private struct PendingDestroy
-		{
-			public Object target;
-			public double time;
-		}
-
 		private struct PendingLoad
 		{
 			public string name;
@@ -25,7 +19,7 @@ namespace UnityEngine
 		internal static List<ScriptableObject> _assets = new List<ScriptableObject>();
 		internal static Dictionary<string, Object> _resources = new Dictionary<string, Object>();
 		private static Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
-		private static List<PendingDestroy> _destroys = new List<PendingDestroy>();
+		private static List<Object> _destroys = new List<Object>();
 		private static List<PendingLoad> _loads = new List<PendingLoad>();
 		private static Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
 		private static double _fixedTime;
@@ -69,11 +63,10 @@ namespace UnityEngine
 			Broadcast(components, "LateUpdate");
 			RunCoroutines(true);
 
-			foreach (PendingDestroy pending in _destroys.ToArray())
+			foreach (Object target in _destroys.ToArray())
 			{
-				if (pending.time > Time._time + 1e-6) continue;
-				_destroys.Remove(pending);
-				DestroyNow(pending.target);
+				_destroys.Remove(target);
+				DestroyNow(target);
 			}
 			LoadScenes();
 		}
@@ -286,10 +279,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void QueueDestroy(Object pTarget, float pDelay)
+		internal static void QueueDestroy(Object pTarget)
 		{
 			if (pTarget == null) return;
-			_destroys.Add(new PendingDestroy { target = pTarget, time = Time._time + pDelay });
+			_destroys.Add(pTarget);
 		}
 
 		internal static void DestroyNow(Object pTarget)

@@ -81,7 +81,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object pObject)
 		{
-			Host.QueueDestroy(pObject, 0f);
+			Host.QueueDestroy(pObject);
 		}
 
 		public static void DontDestroyOnLoad(Object pTarget)
