@@ -37,6 +37,7 @@ public class GameHost
 				audio.transform.parent = music.transform;
 				audio.clip = new AudioClip();
 				audio.loop = true;
+				audio.volume = source == "JalvoriaMusic" ? 0.5f : 1f;
 			}
 			music.AddComponent<MusicHandler>();
 			music.SetActive(true);
@@ -374,7 +375,7 @@ public class GameHost
 		{
 			Command(words, pLine);
 		}
-		catch (ArgumentException e)
+		catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
 		{
 			Debug.LogWarning(e.Message);
 		}
@@ -479,6 +480,10 @@ public class GameHost
 		else
 		{
 			RoadEntity entity = target.GetComponentInChildren<RoadEntity>();
+			if (entity == null)
+			{
+				throw new ArgumentException("Nothing to hit: " + pName);
+			}
 			runner.gameObject.SendMessage("OnTriggerEnter", entity.GetComponent<Collider>());
 		}
 	}

@@ -182,7 +182,12 @@ public class ArcadeCarPhysics : MonoBehaviour
     {
         if (!Application.isPlaying || wheels == null)
         {
+            Wheel[] configuredWheels = wheels;
             SetupWheels();
+            for (int i = 0; configuredWheels != null && i < Mathf.Min(configuredWheels.Length, wheels.Length); i++)
+            {
+                wheels[i].suspensionPID = configuredWheels[i].suspensionPID;
+            }
             foreach (Wheel wheel in wheels)
             {
                 wheel.transform.localPosition = wheel.basePosition;

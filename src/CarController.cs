@@ -185,9 +185,8 @@ public class CarController : MonoBehaviour
                     force += CalculateEngineForce(wheel, wheel.throttle);
                     force += transform.up*wheel.suspensionForce;
                     force += CalculateSuspensionDampingForce(wheel, applyPoint);
+                    force += CaluclateAntiSlideForce(wheel);
                 }
-
-                force += CaluclateAntiSlideForce(wheel);
 
                 if(!float.IsNaN(force.x) && !float.IsNaN(force.y) && !float.IsNaN(force.z))
                     rigidbody.AddForceAtPosition(force, applyPoint, ForceMode.Force);
@@ -245,7 +244,7 @@ public class CarController : MonoBehaviour
 
     public void Brake(float pBrakePower)
     {
-        rigidbody.AddForce(CalculateSimpleBrakePower(brakeConstant));
+        rigidbody.AddForce(CalculateSimpleBrakePower(pBrakePower));
     }
 
     Vector3 CalculateBrakePower(Wheel wheel, float pBrakePower)
@@ -306,7 +305,7 @@ public class CarController : MonoBehaviour
 
     Vector3 CalculateEngineForce(Wheel wheel, float pThrottle)
     {
-        float force = CalculateMaxPowerOut(wheel.speed)*engineMaxPower;
+        float force = CalculateMaxPowerOut(wheel.speed);
 
         Vector3 tangentForward = wheel.hitTangentForward;
         Vector3 v = tangentForward*force*wheel.throttle;

@@ -94,7 +94,7 @@ public class StepColoredSlider : ColoredSlider {
   public int currentStep;
   public int minStep {
     set {
-      if (steps > 0)
+      if (steps > 1)
         minValue = (float)value / (steps - 1);
     }
   }
@@ -134,7 +134,7 @@ public class StepColoredSlider : ColoredSlider {
       pNormalizedProgress += delta - diff;
     }
 
-    currentStep = (int)(pNormalizedProgress / delta);
+    currentStep = Mathf.RoundToInt(pNormalizedProgress / delta);
 
     base.SetNormalizedProgress(pNormalizedProgress);
   }

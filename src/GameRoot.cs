@@ -350,6 +350,7 @@ public class GameRoot : ValidatableMonoBehaviour {
 
         // Don't let the player die if in invulnerable mode
         if (currentPlayer != null && !currentPlayer.isInvulnerable) {
+            gameSession.mission.noDamageTaken = false;
             ChangeStamina(gameSession.POACHER_CAR_DAMAGE);
             hud.sequenceDamageShake.Play();
         }

@@ -13,7 +13,8 @@ public class Globalizedtk2dTextMesh : ValidatableMonoBehaviour {
   protected override void OnValidateComponent(Hello.Validation.ValidationResultHandler pResultHandler) {
     tk2dTextMesh textMesh = GetComponent<tk2dTextMesh>();
     GlobalizationStringDatabase stringDatabase = AttributeDatabase.instance.GetAttribute<GlobalizationStringDatabase>("GlobalizationStringDatabase");
-    ValidateNotNull(stringDatabase, typeof(GlobalizationStringDatabase), "*");
+    if (!ValidateNotNull(stringDatabase, typeof(GlobalizationStringDatabase), "*"))
+      return;
 
     Globalizer.usedLanguages.ForEach(p => {
       string result = stringDatabase.GetString(key, p);

@@ -63,6 +63,7 @@ public class Hello2dButton : ValidatableMonoBehaviour
         onUp = null;
         onDown = null;
         onClicked = null;
+        onRelease = null;
     }
 
     protected override void OnValidateComponent(ValidationResultHandler pResultHandler)

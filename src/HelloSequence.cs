@@ -182,7 +182,7 @@ public class HelloSequence : MonoBehaviour
 
 		foreach( var sequence in childSequences )
 		{
-			length += sequence.RecursiveLength();
+			length = Mathf.Max( length, this.length + sequence.RecursiveLength() );
 		}
 
 		return length;

@@ -83,7 +83,9 @@ public class IgnoreParentTransformValues : ValidatableMonoBehaviour
 			if(ignoreScaleZ) {
 				newScale.z = startScale.z;
 			}
-			transform.localScale = Vector3.one + newScale - transform.lossyScale;
+			Vector3 localScale = transform.localScale;
+			Vector3 lossyScale = transform.lossyScale;
+			transform.localScale = new Vector3(localScale.x * newScale.x / lossyScale.x, localScale.y * newScale.y / lossyScale.y, localScale.z * newScale.z / lossyScale.z);
 
 		}
     }

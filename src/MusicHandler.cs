@@ -60,14 +60,19 @@ public class MusicHandler : ValidatableMonoBehaviour {
 			return;
 		}
 
+		if(crossfadeMusic != null && crossfadeMusic != newSource) {
+			crossfadeMusic.Stop();
+			crossfadeMusic.volume = crossfadeBaseVolume;
+		}
+
 		crossfadeMusic = currentMusic;
 		currentMusic = newSource;
 		if(crossfadeMusic != null) {
 			crossfadeBaseVolume = currentBaseVolume;
 		}
 
+		currentBaseVolume = baseVolume;
 		if(currentMusic != null && !currentMusic.isPlaying) {
-			currentBaseVolume = currentMusic.volume;
 			currentMusic.volume = 0;
 			currentMusic.Play();
 		}

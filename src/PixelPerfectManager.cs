@@ -23,6 +23,7 @@ public class PixelPerfectManager
     {
         if (_isInitialized == false)
         {
+            ScreenResizeListener.ScreenResized -= OnScreenResized;
             ScreenResizeListener.ScreenResized += OnScreenResized;
 
             var camera = tk2dCamera.Instance;

@@ -68,6 +68,7 @@ public abstract class PlayerBehaviour : ValidatableMonoBehaviour {
 	///<param name="pDuration">time in seconds</param>
 	public void MakeInvulnerable(float pDuration) {
 		invulnerableTimer = pDuration;
+		isInvulnerable = true;
 	}
 
 	public virtual void Teardown() {
@@ -78,6 +79,9 @@ public abstract class PlayerBehaviour : ValidatableMonoBehaviour {
 
 		if(invulnerableTimer > 0) {
 			invulnerableTimer-=Time.deltaTime;
+			if(invulnerableTimer <= 0) {
+				isInvulnerable = false;
+			}
 		}
 
 		if(Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A)) {

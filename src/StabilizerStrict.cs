@@ -10,6 +10,6 @@ public class StabilizerStrict : MonoBehaviour
     void FixedUpdate()
     {
         Vector3 targetVector = Vector3.Cross(transform.up, Vector3.up);
-        rigidbody.AddRelativeTorque(targetVector, ForceMode.VelocityChange);
+        rigidbody.AddTorque(targetVector, ForceMode.VelocityChange);
     }
 }

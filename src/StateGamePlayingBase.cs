@@ -62,7 +62,7 @@ public abstract class StateGamePlayingBase : UDBaseState
 			PauseGame();
 		}
 		
-		if (Input.GetKey(KeyCode.UpArrow) || (Input.GetKey(KeyCode.W) && (session.gameSession.stamina >= session.gameSession.SHOW_BOOST_BUTTON_LIMIT))) {
+		if ((Input.GetKey(KeyCode.UpArrow) || Input.GetKey(KeyCode.W)) && (session.gameSession.stamina >= session.gameSession.SHOW_BOOST_BUTTON_LIMIT)) {
 			Boost();
 		}
 		

@@ -78,14 +78,14 @@ public class StateResult : UDBaseState
 			if(this.session.gameSession.mission.pickupLimitReached)
 			{
 				chain.AddDelay(0.5f);
-				chain.AddAction(()=>{view.starNoScarsSoundPool.PlayEffectAt(view.transform.position, new Quaternion()); });
+				chain.AddAction(()=>{view.starPickupsTakenSoundPool.PlayEffectAt(view.transform.position, new Quaternion()); });
                 chain.AddDelay(0.5f);
 				chain.AddKnodSequencePlayer(view.starPickupsTakenSequence);
 			}
 			if(this.session.gameSession.mission.noDamageTaken) 
 			{
                 chain.AddDelay(0.5f);
-				chain.AddAction(()=>{view.starPickupsTakenSoundPool.PlayEffectAt(view.transform.position, new Quaternion()); });
+				chain.AddAction(()=>{view.starNoScarsSoundPool.PlayEffectAt(view.transform.position, new Quaternion()); });
                 chain.AddDelay(0.5f);
 				chain.AddKnodSequencePlayer(view.starNoScarsSequence);
 			}

@@ -28,7 +28,7 @@ public class StopAnimationSequence : HelloSequence
 		if( rewind )
 		{
 			anim.normalizedTime = 0f;
-			animation.Sample();
+			targetAnimation.Sample();
 		}
 
 		anim.enabled = false;

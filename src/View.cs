@@ -128,7 +128,7 @@ public abstract class View : ValidatableMonoBehaviour
 	{
 		state = pState;
 		_transitionStart = Time.realtimeSinceStartup;
-		_onTransitionComplete = pOnComplete;
+		_onTransitionComplete += pOnComplete;
 	}
 
 	private void EndTransition()

@@ -73,6 +73,9 @@ public class SanctuaryTests
 		Assert.Equal("Play original music", Element<tk2dTextMesh>("Text").text);
 		host.Run("tap ButtonToggleMusic");
 		Assert.Equal(new[] { false, false }, Dancing());
+		host.Play("tap ButtonToggleMusic", "wait 1");
+		Assert.Equal(0.5f, MusicHandler.instance.transform.Find("JalvoriaMusic").GetComponent<AudioSource>().volume);
+		Assert.False(Playing("MenuMusic"));
 
 		Assert.Contains("OpenURL: https://foundation.example/get-involved/donations/support-foundation/", TestGame.Log(() => host.Run("tap ButtonDonate")));
 
@@ -100,7 +103,7 @@ public class SanctuaryTests
 		Assert.Null(UnityEngine.Object.FindObjectOfType<SanctuaryRoot>());
 		Assert.True(TestGame.session.gameRoot.gameObject.activeSelf);
 		host.Run("wait 1");
-		Assert.True(Playing("NatureMusic") && !Playing("JalvoriaMusic"));
+		Assert.True(Playing("NatureMusic") && !Playing("JalvoriaMusic") && !Playing("MenuMusic"));
 	}
 
 	[Theory]

@@ -51,9 +51,10 @@ public class SequencerTests
 		Activate(chain, "2 Y", y);
 		Delay(chain, "1 Wait", 0.3f);
 		Activate(parent, "1 X", x);
+		Delay(parent, "3 Pause", 0.2f);
 		player.gameObject.SetActive(true);
 
-		Assert.Equal(new[] { "1 Parent@0", "1 X@0.5", "2 Chain@0.5", "1 Wait@0.5", "2 Y@0.8" },
+		Assert.Equal(new[] { "1 Parent@0", "1 X@0.5", "2 Chain@0.5", "1 Wait@0.5", "3 Pause@0.5", "2 Y@0.8" },
 			parent.BuildTimeline().Select(p => p.sequence.name + "@" + Math.Round(p.time, 2)));
 		Assert.Equal(0.8f, parent.RecursiveLength(), 3);
 
