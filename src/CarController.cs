@@ -422,7 +422,6 @@ public class CarController : MonoBehaviour
 
     float TimeAtSpeedZero(Vector3 pStartVelocity, float pBrakePower)
     {
-        float speed = pStartVelocity.magnitude;
         return Mathf.Sqrt(1/(pBrakePower*pBrakePower));
     }
 

@@ -366,7 +366,7 @@ public class GameRoot : ValidatableMonoBehaviour {
         }
 
         // Calculate th average, if more than 1 collision
-        hitPoint /= (float) pCol.contacts.Length;
+        hitPoint /= pCol.contacts.Length;
 
         // Calculate the explosion position a little above the ground.
         Vector3 explosionPos = hitPoint;

@@ -11,7 +11,6 @@ public class Globalizedtk2dTextMesh : ValidatableMonoBehaviour {
   public tk2dFontData englishFont;
 
   protected override void OnValidateComponent(Hello.Validation.ValidationResultHandler pResultHandler) {
-    tk2dTextMesh textMesh = GetComponent<tk2dTextMesh>();
     GlobalizationStringDatabase stringDatabase = AttributeDatabase.instance.GetAttribute<GlobalizationStringDatabase>("GlobalizationStringDatabase");
     if (!ValidateNotNull(stringDatabase, typeof(GlobalizationStringDatabase), "*"))
       return;

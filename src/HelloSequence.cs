@@ -177,8 +177,7 @@ public class HelloSequence : MonoBehaviour
 			gameObject.SetActive( true );
 		}
 
-		float length = 0f;
-		length += this.length;
+		float length = this.length;
 
 		foreach( var sequence in childSequences )
 		{

@@ -9,8 +9,6 @@ public class Stabilizer : MonoBehaviour
 
     void FixedUpdate()
     {
-        float ang = Vector3.Angle(transform.up, Vector3.up);
-
         Vector3 targetVector = Vector3.Cross(transform.up, Vector3.up);
 
         rigidbody.AddTorque(controller.Update(targetVector*force, Time.fixedDeltaTime));

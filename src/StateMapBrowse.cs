@@ -11,9 +11,6 @@ public class StateMapBrowse : UDBaseState
 	public override void Begin() {
 		ViewMap view;
 		viewManager.SetShowingViews(new View[]{view = viewManager.GetView<ViewMap>()});
-		UDDragItem map = view.map;
-		
-		UDButtonLevel currentLevel = null;
 		UDButtonLevel previousButton = null;
 		
 		view.backButton.onClicked = GoToMenu;
@@ -35,7 +32,6 @@ public class StateMapBrowse : UDBaseState
 			{
 				if (canPlayThisLevel)
 				{
-					currentLevel = pElement;
 					pElement.state = UDButtonLevel.State.UNLOCKED;
 					pElement.onClicked = (() => { GotoLevelPreview(attrib, pElement.mission, pIndex);});
 				}

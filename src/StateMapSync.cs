@@ -28,7 +28,6 @@ public class StateMapSync : UDBaseState
 		
         viewMap.levelButtons.ForEach((pElement, pIndex) => {
             pElement.mission.levelIndex = pIndex;
-            GameAttribute attrib = null;
 			
 			//This prevents the level buttons' onClicked from being triggered.
 			pElement.onClicked = null;

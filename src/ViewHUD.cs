@@ -81,14 +81,6 @@ public class ViewHUD : View {
 
 	public void UpdateFlowerCount(int taken, int max) {
 		if (taken != lastCoinCount) {
-			int takenHundreds = 	Mathf.FloorToInt((taken / 100)) % 10;
-			int takenTens = 		Mathf.FloorToInt((taken / 10)) % 10;
-			int takenSingles = taken % 10;
-			
-			int maxHundreds= 		Mathf.FloorToInt((max / 100)) % 10;
-			int maxTens = 			Mathf.FloorToInt((max / 10)) % 10;
-			int maxSingles = 		max % 10;
-
 			lastCoinCount = taken;
 		}
 	}
