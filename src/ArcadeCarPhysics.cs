@@ -220,10 +220,10 @@ public class ArcadeCarPhysics : MonoBehaviour
 
         }
 
-        Vector3 fakedtRight = transform.right;
-        fakedtRight.y = 0;
+        Vector3 flatRight = transform.right;
+        flatRight.y = 0;
 
-        CapVelocity(backGlobal, fakedtRight, 0.1f);
+        CapVelocity(backGlobal, flatRight, 0.1f);
 	}
 
     public void SetSpeed(float s)
@@ -233,9 +233,9 @@ public class ArcadeCarPhysics : MonoBehaviour
 
     public void Steer(float s)
     {
-        Vector3 fakedtRight = transform.right;
-        fakedtRight.y = 0;
+        Vector3 flatRight = transform.right;
+        flatRight.y = 0;
         
-        rigidbody.AddForceAtPosition(fakedtRight * s, frontGlobal);
+        rigidbody.AddForceAtPosition(flatRight * s, frontGlobal);
     }
 }

@@ -147,10 +147,10 @@ public class BoxCar : MonoBehaviour
     {
         if (paused) return;
         
-        Vector3 fakedtRight = transform.right;
-        fakedtRight.y = 0;
+        Vector3 flatRight = transform.right;
+        flatRight.y = 0;
 
-        CapVelocity(backGlobal, fakedtRight, 0.1f);
+        CapVelocity(backGlobal, flatRight, 0.1f);
     }
 
     public float forwardVelocity { get { return Vector3.Dot(transform.forward, rigidbody.velocity); } }
@@ -178,9 +178,9 @@ public class BoxCar : MonoBehaviour
         if (paused) return;
         s = Mathf.Clamp(s, -maxTurnImpulse, maxTurnImpulse);
 
-        Vector3 fakedtRight = transform.right;
-        fakedtRight.y = 0;
+        Vector3 flatRight = transform.right;
+        flatRight.y = 0;
 
-        rigidbody.AddForceAtPosition(fakedtRight * s, frontGlobal);
+        rigidbody.AddForceAtPosition(flatRight * s, frontGlobal);
     }
 }

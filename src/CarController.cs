@@ -429,8 +429,8 @@ public class CarController : MonoBehaviour
     {
         Vector3 velocity = rigidbody.velocity*pBrakePower/Time.fixedDeltaTime;
         Vector3 projVelOnWheel = Vector3.Dot(transform.forward, velocity) * transform.forward;
-        Vector3 up = -projVelOnWheel * rigidbody.mass;
-        return up*Time.fixedDeltaTime;
+        Vector3 brakeForce = -projVelOnWheel * rigidbody.mass;
+        return brakeForce*Time.fixedDeltaTime;
     }
 
     public void Reset()

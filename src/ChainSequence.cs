@@ -50,12 +50,12 @@ public class ChainSequence : HelloSequence
 	{
 		timeline.Add( new Keyframe( time, this ) );
 
-		float time2 = 0f;
+		float childOffset = 0f;
 
 		foreach( var sequence in childSequences )
 		{
-			sequence.AddSequenceToTimeline( time + time2, ref timeline );
-			time2 += sequence.RecursiveLength();
+			sequence.AddSequenceToTimeline( time + childOffset, ref timeline );
+			childOffset += sequence.RecursiveLength();
 		}
 	}
 

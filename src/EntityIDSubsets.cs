@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public static class EntityIDSubsets
 {
     public static readonly EntityID[] vehicleIDs = new EntityID[] { EntityID.Truck };
-    public static readonly EntityID[] envirmoentIDs = new EntityID[] { EntityID.Highway };
+    public static readonly EntityID[] environmentIDs = new EntityID[] { EntityID.Highway };
     public static readonly EntityID[] obstacleIDs = new EntityID[] { EntityID.OnRoadVehicle01 };
     public static readonly EntityID[] pickupIDs = new EntityID[] { EntityID.CoinPickup };
 

@@ -333,20 +333,20 @@ public class GameRoot : ValidatableMonoBehaviour {
     /// <summary>
     /// Handler for collision with traffic.
     /// </summary>
-    /// <param name="arg1">Player collision handler.</param>
-    /// <param name="arg2">Truck collision handler.</param>
+    /// <param name="pPlayer">Player collision handler.</param>
+    /// <param name="pTruck">Truck collision handler.</param>
     /// <param name="pCol">Collision.</param>
-    protected void TruckCollisionHandler(PlayerCollisionHandler arg1, NPCCollisionHandler arg2, Collision pCol) {
+    protected void TruckCollisionHandler(PlayerCollisionHandler pPlayer, NPCCollisionHandler pTruck, Collision pCol) {
         Debug.Log("TruckCollisionHandler!");
 
-        if (arg2.damagedPlayer || gameSession.result != GameSession.GameResult.IN_PROGRESS)
+        if (pTruck.damagedPlayer || gameSession.result != GameSession.GameResult.IN_PROGRESS)
             return;
 
-        arg2.damagedPlayer = true;
+        pTruck.damagedPlayer = true;
 
-        soundCrashTrafficPool.PlayEffectAt(arg2.transform.position);
+        soundCrashTrafficPool.PlayEffectAt(pTruck.transform.position);
 
-        truckEffectPool.PlayEffectAt(arg2.transform.position);
+        truckEffectPool.PlayEffectAt(pTruck.transform.position);
 
         // Don't let the player die if in invulnerable mode
         if (currentPlayer != null && !currentPlayer.isInvulnerable) {
@@ -356,8 +356,8 @@ public class GameRoot : ValidatableMonoBehaviour {
         }
         
         // Exlode the bastards!
-        arg2.GetComponent<BoxCar>().paused = true;
-        arg2.GetComponent<BoxCar>().enabled = false;
+        pTruck.GetComponent<BoxCar>().paused = true;
+        pTruck.GetComponent<BoxCar>().enabled = false;
 
         // Calculate the collision point
         Vector3 hitPoint = Vector3.zero;
@@ -380,9 +380,9 @@ public class GameRoot : ValidatableMonoBehaviour {
 
         // Do not apply small levels of force to the truck. Keep some style in it's den!s
         explosionForce = Mathf.Max(explosionForce, 1f);
-        arg2.rigidbody.AddExplosionForce(explosionForce, explosionPos, 10f, 0f, ForceMode.Impulse);
+        pTruck.rigidbody.AddExplosionForce(explosionForce, explosionPos, 10f, 0f, ForceMode.Impulse);
 
-        arg2.StartFade();
+        pTruck.StartFade();
     }
 
     /// <summary>

@@ -121,10 +121,10 @@ public class PixelPerfect : MonoBehaviour
         }
 
         // tk2dTextMesh
-        var textureMesh = GetComponent<tk2dTextMesh>();
-        if (textureMesh != null)
+        var textMesh = GetComponent<tk2dTextMesh>();
+        if (textMesh != null)
         {
-            _scaleObject = new tk2dScaleText(textureMesh);
+            _scaleObject = new tk2dScaleText(textMesh);
             return;
         }
 
@@ -164,12 +164,12 @@ public class PixelPerfect : MonoBehaviour
             return;
         }
         
-        Vector3 currentCameraPositionPixelPerfect =
+        Vector3 pixelPerfectPosition =
             PixelPerfectManager.MakePositionPixelPerfect(_position);
         Vector3 currentCamera2dPositionPixelPerfect =
             PixelPerfectManager.MakePositionPixelPerfect(_camera2d.transform.position);
 
         Vector3 cameraOffset = _camera2d.transform.position - currentCamera2dPositionPixelPerfect;
-        transform.position = currentCameraPositionPixelPerfect + cameraOffset;
+        transform.position = pixelPerfectPosition + cameraOffset;
     }
 }

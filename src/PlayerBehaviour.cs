@@ -4,7 +4,7 @@ using Hello.Validation;
 using UnityEngine;
 
 public abstract class PlayerBehaviour : ValidatableMonoBehaviour {
-	public const float INVURNABLE_TIME = 2f;
+	public const float INVULNERABLE_TIME = 2f;
 	public bool isBoosting { get; protected set; }
 	public AudioSource startSound;
 	public PlayerCollisionHandler collisionHandler;

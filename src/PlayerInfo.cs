@@ -73,7 +73,7 @@ public class PlayerInfo
     public JSONNode Save(JSONNode node)
     {
 
-        SaveAttriubteArray(node["attributes"], attributes);
+        SaveAttributeArray(node["attributes"], attributes);
         SaveMissions(node["missions"], attributes.FindAll(p => p is Mission).ConvertAll<Mission>(p => p as Mission));
         node["language"].asText = language.ToString();
 
@@ -90,7 +90,7 @@ public class PlayerInfo
         LoadMissions(node["missions"]);
     }
 
-    private void SaveAttriubteArray(JSONNode pOutput, List<GameAttribute> input)
+    private void SaveAttributeArray(JSONNode pOutput, List<GameAttribute> input)
     {
 
         for (int i = 0; i < input.Count; ++i)

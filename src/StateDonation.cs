@@ -54,7 +54,7 @@ public class StateDonation : UDBaseState
         };
 
         donateView.donateButton.onClicked = BuyDonationLevel;
-        donateView.buyLifeButton.onClicked = ButExtraLives;
+        donateView.buyLifeButton.onClicked = BuyExtraLives;
         
 
         var localizedPrice = Unibiller.GetPurchasableItemById("se.renvatra.savearhino.extralifepack").localizedPriceString;
@@ -152,7 +152,7 @@ public class StateDonation : UDBaseState
         }
     }
 
-    void ButExtraLives()
+    void BuyExtraLives()
     {
         session.store.onNextStoreRequest = () =>
         {

@@ -90,11 +90,11 @@ public class StateResult : UDBaseState
 				chain.AddKnodSequencePlayer(view.starNoScarsSequence);
 			}
 
-			int gotoalnum = this.session.gameSession.flowersTaken;
+			int takennum = this.session.gameSession.flowersTaken;
 			int totalnum = this.session.gameSession.mission.flowersTotal;
-			view.number1.text = (Mathf.FloorToInt(gotoalnum/100)%10).ToString();
-			view.number2.text = (Mathf.FloorToInt(gotoalnum/10)%10).ToString();
-			view.number3.text = (gotoalnum%10).ToString();
+			view.number1.text = (Mathf.FloorToInt(takennum/100)%10).ToString();
+			view.number2.text = (Mathf.FloorToInt(takennum/10)%10).ToString();
+			view.number3.text = (takennum%10).ToString();
 			view.number4.text = (Mathf.FloorToInt(totalnum/100)%10).ToString();
 			view.number5.text = (Mathf.FloorToInt(totalnum/10)%10).ToString();
 			view.number6.text = (totalnum%10).ToString();

@@ -163,7 +163,7 @@ public class UDDragItem : MonoBehaviour {
     sliding = false;
     isBtnActive = true;
     offset = Vector3.zero;
-    var ppv = CalculateNewPos();
-    this.offset = base.transform.position - ppv;
+    var newPos = CalculateNewPos();
+    this.offset = base.transform.position - newPos;
   }
 }
