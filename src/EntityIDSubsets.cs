@@ -15,7 +15,7 @@ public static class EntityIDSubsets
         {
             string path = GetResourcePath(item);
             if (path != string.Empty)
-                paths.Add(GetResourcePath(item));
+                paths.Add(path);
         }
         return paths.ToArray();
     }

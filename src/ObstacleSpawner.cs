@@ -158,7 +158,7 @@ public class ObstacleSpawner : ValidatableMonoBehaviour {
     /// </summary>
     public void Hide() {        
         if (chosenPooledPrefab != null) {
-            chosenPooledPrefab.GetComponent<HelloPooledPrefab>().ReturnToPool();
+            chosenPooledPrefab.ReturnToPool();
             chosenPooledPrefab = null;
         }
     }

@@ -49,7 +49,6 @@ public class PixelPerfectGuide : MonoBehaviour
         Gizmos.color = color;
         Gizmos.DrawWireCube(center, size);
 
-        Gizmos.color = color;
         if (ShowGlobalGuides && GlobalGuides != null)
         {
             foreach (Guide guide in GlobalGuides)
